@@ -1,0 +1,30 @@
+using UnityEngine;
+
+public class BownEffect : MonoBehaviour
+{
+
+    private UITweener tw;
+    private UISpriteAnimation ani;
+    private UISprite sp;
+    public int id;
+
+    public void Play( int depth )
+    {
+        UtilsNGUI.SetDepth(sp, depth);
+        UtilsNGUI.PlayTween(tw);
+        UtilsNGUI.PlayAnimatiob(ani);
+    }
+
+    private void Awake()
+    {
+        tw = gameObject.GetComponent<UITweener>();
+        ani = gameObject.GetComponent<UISpriteAnimation>();
+        sp = gameObject.GetComponent<UISprite>();
+
+        UtilsNGUI.AddTweenFinishEvent(tw, (UITweener _tw) =>
+        {
+            SingerObject<BownMgr>.inst.ReturnPool(this);
+        });
+    }
+
+}

@@ -1,0 +1,58 @@
+using System;
+using System.Collections.Generic;
+using Random = UnityEngine.Random;
+
+public class CombineDialogManager : SingerObject<CombineDialogManager>
+{
+    public Dictionary<int, Task> combineTasks;
+    public void Init()
+    {
+        combineTasks = new Dictionary<int, Task>();
+        List<Task> list = TaskList.inst.list;
+
+        UtilsCollections.ListDoSomething(list, (t, ind) =>
+        {
+            if (t.type != 0 && t.type != 24 && t.type != 22)
+            {
+                combineTasks[t.value2] = t;
+            }
+        });
+
+    }
+
+    public bool IsComplected(Task t)
+    {
+        return SingerObject<TaskManager>.inst.IsCompleted(t);
+    }
+
+   
+
+    public int GetTaskIdByLvl(int lvl)
+    {
+        if (combineTasks == null)
+        {
+            Init();
+        }
+
+        if (combineTasks.ContainsKey(lvl))
+        {
+            return combineTasks[lvl].id;
+        }
+        return -1;
+    }
+
+    public void UpdateTimes(int lvl)
+    {
+        int tid = GetTaskIdByLvl(lvl);
+
+        if (tid != -1)
+        {
+           var t = SingerObject<TaskManager>.inst.GetTask(tid);
+
+            if(t != null)
+            {
+                SingerObject<TaskManager>.inst.NotifyCheckCanComplete(t.type, SingerObject<TaskManager>.inst.GetTypeValue(t.type) + 1);
+            }
+        }
+    }
+}

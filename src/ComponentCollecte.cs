@@ -1,0 +1,7 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+public class ComponentCollecte : MonoBehaviour {
+
+    public List<Component> CollecteComponents;
+}

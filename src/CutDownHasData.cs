@@ -1,0 +1,5 @@
+using UnityEngine;
+public class CutDownHasData : CutDown
+{
+    public int data = 0;
+}

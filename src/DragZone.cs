@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class DragZone : MonoBehaviour
+{
+    public float left;
+    public float right;
+    public float top;
+    public float bottom;
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class IntComponent : MonoBehaviour {
+
+    public int data;
+
+}

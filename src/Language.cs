@@ -1,0 +1,16 @@
+using System;
+using UnityEngine;
+
+[System.Serializable]
+public class Language{
+
+	public string key;
+	public string en;
+	public string cn;
+	public string hant;
+	public string ger;
+	public string fran;
+	public string jap;
+	public string kor;
+
+}

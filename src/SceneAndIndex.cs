@@ -1,0 +1,5 @@
+public class SceneAndIndex
+{
+    public SceneThingManager.SmallSceneType sceneType;
+    public int index;
+}
