@@ -108,6 +108,8 @@ public static class GameHost
 				}
 				if (seen.Count > 0) yield return PathOf(t) + " " + string.Join(" ", seen);
 			}
+		if (path == null)
+			foreach (var text in GUI.drawn) yield return "GUI \"" + text + "\"";
 	}
 
 	/// <summary>Carries out one command line; what it prints goes to output.</summary>

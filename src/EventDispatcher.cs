@@ -59,6 +59,16 @@ public class EventDispatcher : SingerObject<EventDispatcher>
         }
     }
     /// <summary>
+    /// Several parameters reach the listeners as one object[] in the order given.
+    /// </summary>
+    public void DispatchEvent(string key, object param1, object param2, params object[] more)
+    {
+        List<object> param = new List<object> { param1, param2 };
+        if (more != null)
+            param.AddRange(more);
+        DispatchEvent(key, (object)param.ToArray());
+    }
+    /// <summary>
     /// 清楚特定事件
     /// </summary>
     /// <param name="key"></param>

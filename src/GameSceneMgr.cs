@@ -102,7 +102,7 @@ public class GameSceneMgr : SingerObject<GameSceneMgr>
     /// <summary>
     /// 开蛋，返回是否开到钻石
     /// </summary>
-    public bool OpenEgg(int ind, bool isClick)
+    public bool OpenEgg(int ind, bool isClick = true)
     {
         return SingerObject<SceneThingManager>.inst.OpenEgg(curMap, curScene, ind, isClick);
     }

@@ -1,6 +1,5 @@
 using UnityEngine;
 using AnyPortrait;
-using anypingNamespace;
 
 
 public class Panel_Fixed : Panel_FixedBase

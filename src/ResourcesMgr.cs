@@ -4,7 +4,7 @@ using UnityEngine;
 
 public class ResourcesMgr : SingerObject<ResourcesMgr>
 {
-    public T Load<T>(string path, bool getClone = false) where T : UnityEngine.Object
+    public T Load<T>(string path, bool getClone = true) where T : UnityEngine.Object
     {
         var t = Resources.Load<T>(path);
         Debug.LogWarning("Res路径：" + path);

@@ -17,7 +17,10 @@ public class SLongMoneyMgr : SingerObject<SLongMoneyMgr>
         Diamond,
         //体力
         Sp,
-        Max
+        Max,
+        //Diamond and Money1 under the names some callers use
+        Money2 = Diamond,
+        Gold = Money1
     }
 
     Dictionary<int, string> moneys;

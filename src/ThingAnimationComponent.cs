@@ -199,6 +199,11 @@ public class ThingAnimationComponent : MonoBehaviour {
         UtilsEvent.Excute(OnComplectedEvent, this, eventObject.animationState.name);
     }
 
+    public void Play(string aniName)
+    {
+        Play(aniName, false);
+    }
+
     public virtual void Play(string aniName, bool isLoop)
     {
         if (sp_animation != null)

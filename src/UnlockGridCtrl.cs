@@ -155,6 +155,8 @@ public class UnlockGridCtrl
         All = 0,
         One = 1,
         Two = 2,
+        //every slot for a VIP, as All
+        UnlockAll = All,
 
     }
 

@@ -7,20 +7,20 @@ using System;
 using UnityEngine;
 
 
-public class UtilsEvent
+public static class UtilsEvent
 {
     /// <summary>
     /// 执行事件
     /// </summary>
     /// <param name="action"></param>
     /// <returns></returns>
-    public static void Excute(Action action)
+    public static void Excute(this Action action)
     {
         if (action != null)
             action();
     }
 
-    public static void Excute<T>(Action<T> action, T param)
+    public static void Excute<T>(this Action<T> action, T param)
     {
         if (action != null)
             action(param);

@@ -5,7 +5,7 @@
  */
 using UnityEngine;
 
-public class UtilsGameObject
+public static class UtilsGameObject
 {
     #region 克隆go c
     
@@ -15,7 +15,7 @@ public class UtilsGameObject
     /// <param name="go"></param>
     /// <param name="sameParent"></param>
     /// <returns></returns>
-    public static GameObject Clone(GameObject go, bool sameParent = false)
+    public static GameObject Clone(this GameObject go, bool sameParent = false)
     {
         if (go == null)
             return null;

@@ -10,7 +10,7 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 
-public class UtilsNGUI
+public static class UtilsNGUI
 {
     /// <summary>
     /// Optional input lock checked on every click and drag: null lets all input through, otherwise
@@ -110,7 +110,7 @@ public class UtilsNGUI
     /// Re-enables and rewinds the tween before playing, so each call replays it from its start, in
     /// reverse when isBack is true, even if it was halfway through.
     /// </summary>
-    public static void PlayTween(UITweener tw,bool isBack = false)
+    public static void PlayTween(this UITweener tw,bool isBack = false)
     {
         if (tw == null) return;
         tw.enabled = true;
@@ -140,12 +140,12 @@ public class UtilsNGUI
     /// Replaces all finish callbacks with this one, unlike AddTweenFinishEvent, which keeps earlier
     /// ones.
     /// </summary>
-    public static void SetTweenFinishEvent(UITweener tw, EventDelegate.Callback finish)
+    public static void SetTweenFinishEvent(this UITweener tw, EventDelegate.Callback finish)
     {
         if (tw == null) return;
         tw.SetOnFinished(finish);
     }
-    public static void SetTweenFinishEvent(UITweener tw, Action<UITweener> finish)
+    public static void SetTweenFinishEvent(this UITweener tw, Action<UITweener> finish)
     {
         if (tw == null) return;
         tw.SetOnFinished(new EventDelegate.Callback(() => { finish(tw); }));

@@ -4,8 +4,12 @@
  */
 using UnityEngine;
 
-public class UtilsObjectTransform
+public static class UtilsObjectTransform
 {
+    public static T TransformObj<T>(this object obj)
+    {
+        return TransformObj<object, T>(obj);
+    }
 
     public static T2 TransformObj<T1, T2>(T1 obj) where T2 : T1
     {

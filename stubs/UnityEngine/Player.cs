@@ -85,6 +85,8 @@ namespace UnityEngine
 			foreach (var b in behaviours.ToList())
 				foreach (var c in b.coroutines.ToList()) if (!c.atEndOfFrame) c.Tick();
 			foreach (var b in Live()) if (b.started && b.isActiveAndEnabled) Message(b, "LateUpdate", null);
+			GUI.drawn.Clear();
+			foreach (var b in Live()) if (b.started) Message(b, "OnGUI", null);
 			foreach (var b in behaviours.ToList())
 				foreach (var c in b.coroutines.ToList()) if (c.atEndOfFrame) c.Tick();
 			foreach (var d in destroys.ToList())
