@@ -169,6 +169,7 @@ public static class GameHost
 		}
 		if (Player.quitRequested)
 		{
+			Player.Pause(true);
 			Player.Quit();
 			return false;
 		}

@@ -162,7 +162,7 @@ public class BattleWrap : SingerObject<BattleWrap>
             SingerMonoObject<BattleMgr>.inst.Save();
             if (SingerMonoObject<BattleMgr>.inst.HasBossBattle)
             {
-                SingerObject<BattleMgr>.inst.Save();
+                SingerObject<BattleLvMgr>.inst.Save();
             }
         }
     }

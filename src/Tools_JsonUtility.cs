@@ -9,7 +9,16 @@ using UnityEngine;
 
 public class Tools_JsonUtility
 {
-    public static Tools_JsonUtility instance = new Tools_JsonUtility();
+    static Tools_JsonUtility _instance;
+    public static Tools_JsonUtility instance
+    {
+        get
+        {
+            if (_instance == null)
+                _instance = new Tools_JsonUtility();
+            return _instance;
+        }
+    }
 
     public RankingList GetRankingListInfo = new RankingList();
     public OwnRankingListInfo GetOwnRankingListInfo;

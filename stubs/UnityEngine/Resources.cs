@@ -68,6 +68,7 @@ namespace UnityEngine
 						var c = target.GetComponent(type) ?? target.AddComponent(type);
 						foreach (var f in v.Value.EnumerateObject())
 						{
+							if (f.Name == "enabled" && c is Behaviour b) { b._enabled = f.Value.GetBoolean(); continue; }
 							var field = FindField(type, f.Name) ?? throw new Exception(viewFile + ": no field " + v.Name + "." + f.Name);
 							field.SetValue(c, Value(go, field.FieldType, f.Value));
 						}
@@ -83,7 +84,13 @@ namespace UnityEngine
 		static object Value(GameObject root, Type t, JsonElement e)
 		{
 			if (t == typeof(GameObject)) return At(root, e.GetString());
-			if (typeof(Component).IsAssignableFrom(t)) return At(root, e.GetString()).GetComponent(t) ?? At(root, e.GetString()).AddComponent(t);
+			if (typeof(Component).IsAssignableFrom(t))
+			{
+				// "path:Type" names the component where the field's type is a base class.
+				var parts = e.GetString().Split(':');
+				if (parts.Length > 1) t = FindType(parts[1]);
+				return At(root, parts[0]).GetComponent(t) ?? At(root, parts[0]).AddComponent(t);
+			}
 			if (t == typeof(Vector3) || t == typeof(Vector2)) return t == typeof(Vector2) ? (object)(Vector2)Vec(e) : Vec(e);
 			if (t.IsEnum) return e.ValueKind == JsonValueKind.String ? Enum.Parse(t, e.GetString()) : Enum.ToObject(t, e.GetInt32());
 			if (t.IsArray)
