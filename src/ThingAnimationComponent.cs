@@ -206,6 +206,11 @@ public class ThingAnimationComponent : MonoBehaviour {
 
     public virtual void Play(string aniName, bool isLoop)
     {
+        if (IsUseTempSp)
+        {
+            tempPlay(aniName, isLoop);
+            return;
+        }
         if (sp_animation != null)
         {
             if (aniName.Equals("attack"))
