@@ -30,7 +30,8 @@ namespace UnityEngine
 		{
 			if (started) return;
 			started = true;
-			foreach (var asm in AppDomain.CurrentDomain.GetAssemblies())
+			var engine = typeof(Player).Assembly.GetName().Name;
+			foreach (var asm in AppDomain.CurrentDomain.GetAssemblies().Where(a => a.GetReferencedAssemblies().Any(r => r.Name == engine)))
 			{
 				Type[] types;
 				try { types = asm.GetTypes(); } catch (ReflectionTypeLoadException e) { types = e.Types.Where(t => t != null).ToArray(); }
