@@ -37,6 +37,7 @@ public static class GameHost
 		anim.animOpen = new AnimationCurve(new Keyframe(0, 0), new Keyframe(0.7f, 1.1f), new Keyframe(1, 1));
 		anim.animClose = AnimationCurve.Linear(0, 0, 1, 1);
 		Make("SceneProjectEntry", typeof(SceneProjectEntry)).GetComponent<SceneProjectEntry>().IsTest = isTest;
+		Make("test", typeof(test));
 
 		Player.Start();
 		foreach (var go in scene) go.SetActive(true);

@@ -36,7 +36,7 @@ public class BattleCtrl {
     private string zero = "0";
 
     public void Attack(BattleInfo ba) {
-        if (ba != null && enemy != null) {
+        if (ba != null && enemy != null && !IsEnd) {
             string realAtk = SLongNumberCalculator.multiply(ba.Attack, SingerMonoObject<BattleMgr>.inst.GetAtkRate());
             if (SLongNumberCalculator.num1BiggerThanNum2(enemy.Hp, realAtk) == 1) {
                 enemy.Hp = SLongNumberCalculator.sub(enemy.Hp, realAtk);

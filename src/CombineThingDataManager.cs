@@ -20,8 +20,8 @@ public class CombineThingDataManager : SingerObject<CombineThingDataManager>
             {
                 tableData = t,
                 moneyPerSec = mu,
-                atkRate = t.display_Atk / maxAtk,
-                atkSpeedRate = t.display_Speed / maxSpeed,
+                atkRate = (float)t.display_Atk / maxAtk,
+                atkSpeedRate = (float)t.display_Speed / maxSpeed,
             };
             moneyUnit[t.id] = mu;
             if (t.id == 1)

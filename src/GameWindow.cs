@@ -610,6 +610,7 @@ public class GameWindow : GameWindowBase
             UtilsGameObject.SetActive(redPointTask, SingerObject<GameSceneMgr>.inst.IsUnlockFunction(LevelUnlockMgr.UnlockFunction.Achievement));
             
         }));
+        SingerObject<LoginMgr>.inst.Login();
         
         Cache.instance.OnDailyCompleted = () =>
         {
@@ -1509,8 +1510,8 @@ public class GameWindow : GameWindowBase
                     ThingAnimationComponent ani = it.GetCustomObj<ThingAnimationComponent>("ani");
                     if (ani != null)
                     {
-                        ani.Play("open");
                         AddToOpening(ind);
+                        ani.Play("open");
                     }
                 }
 
@@ -1915,7 +1916,7 @@ public class GameWindow : GameWindowBase
         {
             for (int j = i + 1; j < iMax; j++)
             {
-                if (SingerObject<GameSceneMgr>.inst.GetThingId(ret[i]) == SingerObject<GameSceneMgr>.inst.GetThingId(ret[j]))
+                if (SingerObject<GameSceneMgr>.inst.CanCombineThing(ret[i], ret[j]))
                 {
                     SingerObject<GameSceneMgr>.inst.CombineThing(ret[i], ret[j], !SceneProjectEntry.inst.IsGuiding);
                     FreshActor(ret[i]);
@@ -1960,7 +1961,7 @@ public class GameWindow : GameWindowBase
         {
             for (int j = i + 1; j < count; j++)
             {
-                if (SingerObject<GameSceneMgr>.inst.GetThingId(ret[i]) == SingerObject<GameSceneMgr>.inst.GetThingId(ret[j]))
+                if (SingerObject<GameSceneMgr>.inst.CanCombineThing(ret[i], ret[j]))
                 {
                     isCanCombine = true;
                 }

@@ -63,6 +63,7 @@ public class OffLineCheckComponent : SingerMonoObject<OffLineCheckComponent>
 		{
 			if (isInit)
 			{
+				SingerObject<OffLineMoneyMgr>.inst.StopCal();
 				if (UtilsTime.GetNowSecond() - curOffLineTime > offLineShowTime)
 				{
 					StartCheck();
@@ -77,8 +78,6 @@ public class OffLineCheckComponent : SingerMonoObject<OffLineCheckComponent>
 						SingerObject<OffLineMoneyMgr>.inst.TakeOffLineMoneyKown(money, 1);
 					}
 				}
-
-				SingerObject<OffLineMoneyMgr>.inst.StopCal();
 			}
 		}
 		else

@@ -78,10 +78,6 @@ public class Panel_PrinceUnLockPanel : Window
 
         closeBtn.OnClick = go =>
         {
-            if (OnClosrClick != null)
-            {
-                OnClosrClick(go);
-            }
             UIUtils.CloseWindows(ts, this, shadow);
         };
     }

@@ -43,12 +43,8 @@ public class Panel_Skill : Panel_SkillBase
 		};
 		buy1.OnClick = (GameObject go) =>
 		{
-			var skill = SingerObject<SceneThingManager>.inst.skillManagers[(int)SingerObject<GameSceneMgr>.inst.curMap].GetSkill((SkillMgr.SkillType)skillValue[0]);
-			string value = skill.GetUpLvlMoneyValue();
 			if (SingerObject<SceneThingManager>.inst.skillManagers[(int)SingerObject<GameSceneMgr>.inst.curMap].UpgradeLvl((SkillMgr.SkillType)skillValue[0]))
 			{
-				if (!SceneProjectEntry.inst.IsTest)
-					SingerObject<SLongMoneyMgr>.inst.UseMoney(value, SLongMoneyMgr.MoneyType.Money1);
 
 				UtilsNGUI.PlayTween(lv1.GetComponent<TweenScale>());
 				Init();
@@ -60,12 +56,8 @@ public class Panel_Skill : Panel_SkillBase
 		};
 		buy2.OnClick = (GameObject go) =>
 		{
-			var skill = SingerObject<SceneThingManager>.inst.skillManagers[(int)SingerObject<GameSceneMgr>.inst.curMap].GetSkill((SkillMgr.SkillType)skillValue[1]);
-			string value = skill.GetUpLvlMoneyValue();
 			if (SingerObject<SceneThingManager>.inst.skillManagers[(int)SingerObject<GameSceneMgr>.inst.curMap].UpgradeLvl((SkillMgr.SkillType)skillValue[1]))
 			{
-				if (!SceneProjectEntry.inst.IsTest)
-					SingerObject<SLongMoneyMgr>.inst.UseMoney(value, SLongMoneyMgr.MoneyType.Money1);
 
 				UtilsNGUI.PlayTween(lv2.GetComponent<TweenScale>());
 				Init();
@@ -77,12 +69,8 @@ public class Panel_Skill : Panel_SkillBase
 		};
 		buy3.OnClick = (GameObject go) =>
 		{
-			var skill = SingerObject<SceneThingManager>.inst.skillManagers[(int)SingerObject<GameSceneMgr>.inst.curMap].GetSkill((SkillMgr.SkillType)skillValue[2]);
-			string value = skill.GetUpLvlMoneyValue();
 			if (SingerObject<SceneThingManager>.inst.skillManagers[(int)SingerObject<GameSceneMgr>.inst.curMap].UpgradeLvl((SkillMgr.SkillType)skillValue[2]))
 			{
-				if (!SceneProjectEntry.inst.IsTest)
-					SingerObject<SLongMoneyMgr>.inst.UseMoney(value, SLongMoneyMgr.MoneyType.Money1);
 
 				UtilsNGUI.PlayTween(lv3.GetComponent<TweenScale>());
 				Init();
@@ -94,12 +82,8 @@ public class Panel_Skill : Panel_SkillBase
 		};
 		buy4.OnClick = (GameObject go) =>
 		{
-			var skill = SingerObject<SceneThingManager>.inst.skillManagers[(int)SingerObject<GameSceneMgr>.inst.curMap].GetSkill((SkillMgr.SkillType)skillValue[3]);
-			string value = skill.GetUpLvlMoneyValue();
 			if (SingerObject<SceneThingManager>.inst.skillManagers[(int)SingerObject<GameSceneMgr>.inst.curMap].UpgradeLvl((SkillMgr.SkillType)skillValue[3]))
 			{
-				if (!SceneProjectEntry.inst.IsTest)
-					SingerObject<SLongMoneyMgr>.inst.UseMoney(value, SLongMoneyMgr.MoneyType.Money1);
 
 				UtilsNGUI.PlayTween(lv4.GetComponent<TweenScale>());
 				Init();

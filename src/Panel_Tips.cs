@@ -63,8 +63,11 @@ public class Panel_Tips : Panel_TipsBase
 		SingerObject<ResourcesMgr>.inst.Load<GameObject>(UIPath, false);
 	}
 
-	public void SetDataAndShow(string _content)
+	System.Action callBack;
+
+	public void SetDataAndShow(string _content, System.Action _callBack = null)
 	{
+		callBack = _callBack;
 		Show();
 		SetText(Content, SingerObject<LanguageManager>.inst.GetTxt(_content));
 	}
@@ -86,5 +89,7 @@ public class Panel_Tips : Panel_TipsBase
 		base.DoHide();
 
 		SDKManager.Instance.Banner(false);
+		UtilsEvent.Excute(callBack);
+		callBack = null;
 	}
 }

@@ -98,6 +98,7 @@ public class SDKManager : MonoBehaviour
     }
     public void PayFailourCallBack(string msg)
     {
+        UI_Purchase_Loading.inst.Hide();
         if (PayFailourAction != null)
         {
             PayFailourAction();

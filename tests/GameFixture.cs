@@ -27,6 +27,17 @@ public abstract class GameTest : IDisposable
 		return output.ToString();
 	}
 
+	/// <summary>Plays the first-launch tutorial to its end as a new user does.</summary>
+	protected void PassFirstGuide()
+	{
+		const string W = "UIEngine(Clone)/windows/", G = W + "GameWindow(Clone)/scene/", talk = "tap " + W + "TalkWindow(Clone)/bg";
+		Run(talk, "wait 1", talk, "wait 1",
+			"tap " + G + "actor/0", "wait 1", "tap " + G + "actor/1", "wait 2", talk, "wait 1",
+			"drag " + G + "actor/0 " + G + "actor/1", "wait 3",
+			"tap " + W + "Page_NewRole(Clone)/GameObject/Close", "wait 1", talk, "wait 1",
+			"drag " + G + "actor/1 " + G + "platform/enemyZone", "wait 1", talk, "wait 1");
+	}
+
 	protected string Label(string path) => GameHost.Find(path).GetComponent<UILabel>().text;
 
 	public void Dispose()

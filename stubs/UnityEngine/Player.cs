@@ -69,11 +69,14 @@ namespace UnityEngine
 			Time.Advance(FrameStep);
 			Input.BeginFrame();
 			fixedAccum += Time.deltaTime;
+			var step = Time.deltaTime;
+			Time.deltaTime = Time.fixedDeltaTime; // as in Unity, FixedUpdate sees the fixed step
 			while (fixedAccum >= Time.fixedDeltaTime)
 			{
 				fixedAccum -= Time.fixedDeltaTime;
 				foreach (var b in Live()) Message(b, "FixedUpdate", null);
 			}
+			Time.deltaTime = step;
 			foreach (var b in Live())
 				if (!b.started && b.isActiveAndEnabled && !b.destroyed)
 				{
@@ -101,7 +104,7 @@ namespace UnityEngine
 
 		static void RunInvokes(MonoBehaviour b)
 		{
-			if (b.destroyed || !b.gameObject.activeInHierarchy) return;
+			if (b.destroyed) return; // as in Unity, an Invoke still runs when its object is inactive
 			foreach (var i in b.invokes.ToList())
 			{
 				if (i.time > Time.time || !b.invokes.Contains(i)) continue;
@@ -259,7 +262,7 @@ namespace UnityEngine
 	public static class Time
 	{
 		public static float time { get; private set; }
-		public static float deltaTime { get; private set; }
+		public static float deltaTime { get; internal set; }
 		public static float unscaledDeltaTime { get; private set; }
 		public static float unscaledTime { get; private set; }
 		public static float realtimeSinceStartup => unscaledTime;
