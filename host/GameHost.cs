@@ -25,6 +25,8 @@ public static class GameHost
 			scene.Add(go);
 			return go;
 		}
+		// The entry wakes first: Cache's Awake reads the player's saved state, which the entry loads.
+		Make("SceneProjectEntry", typeof(SceneProjectEntry)).GetComponent<SceneProjectEntry>().IsTest = isTest;
 		var ads = Make("Admobs_Manager", typeof(Admobs_Manager), typeof(Admob_Main), typeof(Vungle_Main));
 		ads.GetComponent<Admobs_Manager>().admob_Main = ads.GetComponent<Admob_Main>();
 		ads.GetComponent<Admobs_Manager>().vungle_Main = ads.GetComponent<Vungle_Main>();
@@ -36,7 +38,6 @@ public static class GameHost
 		var anim = Make("AnimationUtils", typeof(AnimationUtils)).GetComponent<AnimationUtils>();
 		anim.animOpen = new AnimationCurve(new Keyframe(0, 0), new Keyframe(0.7f, 1.1f), new Keyframe(1, 1));
 		anim.animClose = AnimationCurve.Linear(0, 0, 1, 1);
-		Make("SceneProjectEntry", typeof(SceneProjectEntry)).GetComponent<SceneProjectEntry>().IsTest = isTest;
 		Make("test", typeof(test));
 
 		Player.Start();
@@ -75,8 +76,10 @@ public static class GameHost
 	public static void AnswerRanking(string file)
 	{
 		rankFile = file;
-		RankingService.Answered += () => Common_Callback.instance.OnRankinglistCallback();
+		RankingService.Answered -= Deliver;
+		RankingService.Answered += Deliver;
 	}
+	static void Deliver() { Common_Callback.instance.OnRankinglistCallback(); }
 
 	/// <summary>Finds an object by its scene path, as `show` prints it.</summary>
 	public static GameObject Find(string path)

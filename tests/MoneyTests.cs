@@ -25,19 +25,6 @@ public class MoneyTests : GameTest
 	static string Sum(string a, string b) => (BigInteger.Parse(a) + BigInteger.Parse(b)).ToString();
 	static string Times(string a, long b) => (BigInteger.Parse(a) * b).ToString();
 	static long Num(string n) => long.Parse(n);
-	// The big-number calculator is internal to the game; its static methods are called by name.
-	static class Calc
-	{
-		static readonly System.Type type = typeof(SLongMoneyMgr).Assembly.GetType("SLongNumberCalculator");
-		static T Call<T>(string name, params object[] args) => (T)type.GetMethod(name, System.Array.ConvertAll(args, a => a.GetType())).Invoke(null, args);
-		public static string add(string a, string b) => Call<string>("add", a, b);
-		public static string sub(string a, string b) => Call<string>("sub", a, b);
-		public static string multiply(string a, string b) => Call<string>("multiply", a, b);
-		public static string multiply(string a, int b) => Call<string>("multiply", a, b);
-		public static string multiply(string a, float b) => Call<string>("multiply", a, b);
-		public static int num1BiggerThanNum2(string a, string b) => Call<int>("num1BiggerThanNum2", a, b);
-	}
-
 	bool Showing(string window) => Run("windows").Contains(window + " ");
 	bool Active(string path) => GameHost.Find(path).activeInHierarchy;
 
@@ -320,16 +307,16 @@ public class MoneyTests : GameTest
 	[Fact]
 	public void BigNumbersAddSubtractMultiplyAndCompare()
 	{
-		Assert.Equal("1000000000000000000000", Calc.add("999999999999999999999", "1"));
-		Assert.Equal("999999999999999999999", Calc.sub("1000000000000000000000", "1"));
-		Assert.Equal("0", Calc.sub("123", "123"));
-		Assert.Equal("121932631137021795226185032733622923332237463801111263526900", Calc.multiply("123456789012345678901234567890", "987654321098765432109876543210"));
-		Assert.Equal("0", Calc.multiply("0", 5));
-		Assert.Equal("15000000000000000000", Calc.multiply("10000000000000000000", 1.5f));
-		Assert.Equal("0", Calc.multiply("1", 0.5f));
-		Assert.Equal(1, Calc.num1BiggerThanNum2("100000000000000000000", "99999999999999999999"));
-		Assert.Equal(-1, Calc.num1BiggerThanNum2("123456789012345678900", "123456789012345678901"));
-		Assert.Equal(0, Calc.num1BiggerThanNum2("42", "42"));
+		Assert.Equal("1000000000000000000000", SLongNumberCalculator.add("999999999999999999999", "1"));
+		Assert.Equal("999999999999999999999", SLongNumberCalculator.sub("1000000000000000000000", "1"));
+		Assert.Equal("0", SLongNumberCalculator.sub("123", "123"));
+		Assert.Equal("121932631137021795226185032733622923332237463801111263526900", SLongNumberCalculator.multiply("123456789012345678901234567890", "987654321098765432109876543210"));
+		Assert.Equal("0", SLongNumberCalculator.multiply("0", 5));
+		Assert.Equal("15000000000000000000", SLongNumberCalculator.multiply("10000000000000000000", 1.5f));
+		Assert.Equal("0", SLongNumberCalculator.multiply("1", 0.5f));
+		Assert.Equal(1, SLongNumberCalculator.num1BiggerThanNum2("100000000000000000000", "99999999999999999999"));
+		Assert.Equal(-1, SLongNumberCalculator.num1BiggerThanNum2("123456789012345678900", "123456789012345678901"));
+		Assert.Equal(0, SLongNumberCalculator.num1BiggerThanNum2("42", "42"));
 	}
 
 	[Fact]
