@@ -20,6 +20,18 @@ public abstract class GameTest : IDisposable
 		Player.Run(3);
 	}
 
+	/// <summary>Starts the game as a returning player: a saved game with the tutorials passed, the highest
+	/// unit level and the first cells of the board given, plus other saved settings in JSON.</summary>
+	protected void LaunchReturning(int maxLvl, string board, string extra)
+	{
+		Directory.CreateDirectory(data);
+		File.WriteAllText(Path.Combine(data, "PlayerPrefs.json"), "{\"GameBORN_FLAG_KEY\":1,\"guideStatus\":\"1,1|2,1|3,1|4,1|\",\"Game_MaxThingLvlKey\":\""
+			+ maxLvl + "|\",\"Game_SceneThing_0_0\":\"" + board + "|0|0|0|0|0|0|0|0|0|0|\"" + extra + "}");
+		Launch();
+	}
+
+	protected bool Showing(string window) => Run("windows").Contains(window + " ");
+
 	protected string Run(params string[] commands)
 	{
 		var output = new StringWriter();

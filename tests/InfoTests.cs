@@ -11,13 +11,7 @@ public class InfoTests : GameTest
 	const string W = "UIEngine(Clone)/windows/", G = W + "GameWindow(Clone)/";
 
 	/// <summary>Starts the game as a returning player who has passed the tutorials and reached the unit level.</summary>
-	void LaunchReturning(int maxLvl, string extra = "")
-	{
-		Directory.CreateDirectory(data);
-		File.WriteAllText(Path.Combine(data, "PlayerPrefs.json"), "{\"GameBORN_FLAG_KEY\":1,\"guideStatus\":\"1,1|2,1|3,1|4,1|\",\"Game_MaxThingLvlKey\":\""
-			+ maxLvl + "|\",\"Game_SceneThing_0_0\":\"2|1|0|0|0|0|0|0|0|0|0|0|\"" + extra + "}");
-		Launch();
-	}
+	void LaunchReturning(int maxLvl, string extra = "") => base.LaunchReturning(maxLvl, "2|1", extra);
 
 	/// <summary>Quits as the host does, changes the saved settings and starts again.</summary>
 	void Relaunch(Action change)
@@ -30,7 +24,6 @@ public class InfoTests : GameTest
 
 	static string Diamonds => SingerObject<SLongMoneyMgr>.inst.GetMoney(SLongMoneyMgr.MoneyType.Diamond);
 	static TaskManager Tasks => SingerObject<TaskManager>.inst;
-	bool Showing(string window) => Run("windows").Contains(window + " ");
 	bool Active(string path) => GameHost.Find(path).activeInHierarchy;
 
 	[Fact]

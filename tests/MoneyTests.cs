@@ -10,13 +10,8 @@ public class MoneyTests : GameTest
 	const string W = "UIEngine(Clone)/windows/", G = W + "GameWindow(Clone)/";
 
 	/// <summary>Starts the game as a returning player whose board holds the given units.</summary>
-	void LaunchReturning(int maxLvl, string board, string coins = "100000", string diamonds = "500")
-	{
-		Directory.CreateDirectory(data);
-		File.WriteAllText(Path.Combine(data, "PlayerPrefs.json"), "{\"GameBORN_FLAG_KEY\":1,\"guideStatus\":\"1,1|2,1|3,1|4,1|\",\"Game_MaxThingLvlKey\":\"" + maxLvl
-			+ "|\",\"Game_SceneThing_0_0\":\"" + board + "|0|0|0|0|0|0|0|0|0|0|\",\"Game_Moneys\":\"0," + coins + "|1," + diamonds + "|\"}");
-		Launch();
-	}
+	void LaunchReturning(int maxLvl, string board, string coins = "100000", string diamonds = "500") =>
+		base.LaunchReturning(maxLvl, board, ",\"Game_Moneys\":\"0," + coins + "|1," + diamonds + "|\"");
 
 	static SLongMoneyMgr Money => SingerObject<SLongMoneyMgr>.inst;
 	static string Coins => Money.GetMoney(SLongMoneyMgr.MoneyType.Money1);
@@ -25,7 +20,6 @@ public class MoneyTests : GameTest
 	static string Sum(string a, string b) => (BigInteger.Parse(a) + BigInteger.Parse(b)).ToString();
 	static string Times(string a, long b) => (BigInteger.Parse(a) * b).ToString();
 	static long Num(string n) => long.Parse(n);
-	bool Showing(string window) => Run("windows").Contains(window + " ");
 	bool Active(string path) => GameHost.Find(path).activeInHierarchy;
 
 	/// <summary>Runs the game for up to the given seconds until the condition holds.</summary>
