@@ -11,7 +11,11 @@ public abstract class GameTest : IDisposable
 {
 	protected readonly string data = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
 
-	protected GameTest() { Debug.output = null; }
+	protected GameTest()
+	{
+		Debug.output = null;
+		UnityEngine.Random.InitState(0);
+	}
 
 	/// <summary>Starts the game as the host does and runs it to the main screen.</summary>
 	protected void Launch(bool isTest = false)

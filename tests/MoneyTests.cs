@@ -89,12 +89,20 @@ public class MoneyTests : GameTest
 		return SingerObject<GetMoneyMgr>.inst.GetMoneyPerSecond(false);
 	}
 
+	/// <summary>The pay for the seconds away, and for the wall-clock seconds that passed while starting, as the panel shows it.</summary>
+	string Earned(string perSecond, long seconds)
+	{
+		for (long s = seconds; s < seconds + 3; s++)
+			if (Short(Times(perSecond, s)) == Label(W + "Page_Offline(Clone)/GameObject/Money")) return Times(perSecond, s);
+		return Times(perSecond, seconds);
+	}
+
 	[Fact]
 	public void OfflineEarningsShowAfterALongAbsenceAndClosePaysThem()
 	{
 		string perSecond = QuitFor(1000);
 		Assert.True(Showing("Panel_Offline"));
-		string earned = Times(perSecond, 1000);
+		string earned = Earned(perSecond, 1000);
 		Assert.Equal(Short(earned), Label(W + "Page_Offline(Clone)/GameObject/Money"));
 		Assert.False(Active(W + "Page_Offline(Clone)/GameObject/BG/Close"));
 		Run("wait 2");
@@ -337,7 +345,7 @@ public class MoneyTests : GameTest
 		Assert.False(Showing("Panel_Offline"));
 
 		perSecond = QuitFor(1000);
-		string earned = Times(perSecond, 1000);
+		string earned = Earned(perSecond, 1000);
 		Assert.Equal(Short(earned), Label(W + "Page_Offline(Clone)/GameObject/Money"));
 		coins = Coins;
 		string diamonds = Diamonds;

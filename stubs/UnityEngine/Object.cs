@@ -53,7 +53,7 @@ namespace UnityEngine
 				return (Object)CopyPlain(original);
 			var srcGo = original as GameObject ?? ((Component)original).gameObject;
 			var map = new Dictionary<Object, Object>();
-			var copy = CopyTree(srcGo, map, parent, true);
+			var copy = CopyTree(srcGo, map, parent);
 			copy.name = srcGo.name + "(Clone)";
 			if (atPosition) copy.transform.position = position;
 			foreach (var pair in map.ToList())
@@ -69,9 +69,9 @@ namespace UnityEngine
 			return m.Invoke(o, null);
 		}
 
-		static GameObject CopyTree(GameObject src, Dictionary<Object, Object> map, Transform parent, bool root)
+		static GameObject CopyTree(GameObject src, Dictionary<Object, Object> map, Transform parent)
 		{
-			var go = new GameObject(src.name, false);
+			var go = new GameObject(src.name);
 			go.placeholder = src.placeholder;
 			go.layer = src.layer;
 			go.tag = src.tag;
@@ -92,9 +92,7 @@ namespace UnityEngine
 				map[c] = n;
 			}
 			foreach (var child in src.transform.children.ToList())
-			{
-				var cg = CopyTree(child.gameObject, map, t, false);
-			}
+				CopyTree(child.gameObject, map, t);
 			return go;
 		}
 
@@ -150,17 +148,13 @@ namespace UnityEngine
 		public string tag = "Untagged";
 
 		public GameObject() : this("New Game Object") { }
-		public GameObject(string name) : this(name, true) { }
-		public GameObject(string name, params Type[] types) : this(name, true)
-		{
-			foreach (var t in types) AddComponent(t);
-		}
-		internal GameObject(string name, bool inScene)
+		public GameObject(string name, params Type[] types)
 		{
 			this.name = name;
 			transform = new Transform { gameObject = this };
 			components.Add(transform);
 			Player.objects.Add(this);
+			foreach (var t in types) AddComponent(t);
 		}
 
 		public GameObject gameObject => this;
@@ -448,7 +442,7 @@ namespace UnityEngine
 				if (next == null)
 				{
 					if (!gameObject.placeholder) return null;
-					next = new GameObject(part, false).transform;
+					next = new GameObject(part).transform;
 					next.Attach(t);
 				}
 				t = next;

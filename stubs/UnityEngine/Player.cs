@@ -81,7 +81,7 @@ namespace UnityEngine
 				if (!b.started && b.isActiveAndEnabled && !b.destroyed)
 				{
 					b.started = true;
-					var r = Message(b, "Start", null, true);
+					var r = Call(b, "Start", null);
 					if (r is IEnumerator e) b.StartCoroutine(e);
 				}
 			foreach (var b in Live()) if (b.started && b.isActiveAndEnabled) Message(b, "Update", null);
@@ -170,9 +170,9 @@ namespace UnityEngine
 		}
 
 		/// <summary>Calls the message on the component if its class has it; false when it has none.</summary>
-		internal static bool Message(MonoBehaviour b, string name, object arg) { return Message(b, name, arg, true) != Missing; }
+		internal static bool Message(MonoBehaviour b, string name, object arg) { return Call(b, name, arg) != Missing; }
 		static readonly object Missing = new object();
-		static object Message(MonoBehaviour b, string name, object arg, bool _)
+		static object Call(MonoBehaviour b, string name, object arg)
 		{
 			var m = FindMethod(b.GetType(), name);
 			if (m == null) return Missing;

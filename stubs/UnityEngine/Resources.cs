@@ -48,7 +48,7 @@ namespace UnityEngine
 		// A prefab: a blank placeholder, with the positions and inspector values of its view file.
 		static GameObject Prefab(string path, string viewFile)
 		{
-			var go = new GameObject(Path.GetFileName(path), false) { isAsset = true, placeholder = true };
+			var go = new GameObject(Path.GetFileName(path)) { isAsset = true, placeholder = true };
 			if (!File.Exists(viewFile)) return go;
 			var view = JsonDocument.Parse(File.ReadAllText(viewFile)).RootElement;
 			var props = view.EnumerateObject().ToList();
