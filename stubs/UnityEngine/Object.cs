@@ -20,7 +20,6 @@ namespace UnityEngine
 		public override bool Equals(object o) => o is Object u ? this == u : o == null && destroyed;
 		public override int GetHashCode() => base.GetHashCode();
 		public override string ToString() => name + " (" + GetType().Name + ")";
-		public int GetInstanceID() => base.GetHashCode();
 
 		public static T Instantiate<T>(T original) where T : Object => (T)Clone(original, null, false, Vector3.zero);
 		public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Clone(original, parent, false, Vector3.zero);
@@ -267,7 +266,6 @@ namespace UnityEngine
 			}
 			return Player.objects.FirstOrDefault(g => g.name == name && g.activeInHierarchy);
 		}
-		public static GameObject FindWithTag(string tag) => Player.objects.FirstOrDefault(g => g.tag == tag && g.activeInHierarchy);
 	}
 
 	public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
@@ -371,8 +369,6 @@ namespace UnityEngine
 		public void CancelInvoke(string method) { invokes.RemoveAll(i => i.method == method); }
 		public bool IsInvoking() => invokes.Count > 0;
 		public bool IsInvoking(string method) => invokes.Any(i => i.method == method);
-
-		public static void print(object message) { Debug.Log(message); }
 	}
 
 	public partial class Transform : Component, IEnumerable
@@ -395,7 +391,6 @@ namespace UnityEngine
 			set { localRotation = value; }
 		}
 		public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
-		public Vector3 localEulerAngles { get { return localRotation.eulerAngles; } set { localRotation = Quaternion.Euler(value); } }
 		public Vector3 lossyScale => _parent == null ? localScale : Vector3.Scale(_parent.lossyScale, localScale);
 		public Vector3 up => rotation * Vector3.up;
 		public Vector3 right => rotation * Vector3.right;
@@ -449,38 +444,18 @@ namespace UnityEngine
 			}
 			return t;
 		}
-		public Transform FindChild(string path) => Find(path);
 
-		public int GetSiblingIndex() => _parent == null ? 0 : _parent.children.IndexOf(this);
 		public void SetSiblingIndex(int i)
 		{
 			if (_parent == null) return;
 			_parent.children.Remove(this);
 			_parent.children.Insert(Math.Max(0, Math.Min(i, _parent.children.Count)), this);
 		}
-		public void SetAsLastSibling() { SetSiblingIndex(int.MaxValue); }
-		public void SetAsFirstSibling() { SetSiblingIndex(0); }
-		public bool IsChildOf(Transform p)
-		{
-			for (var t = this; t != null; t = t._parent) if (t == p) return true;
-			return false;
-		}
-		public void DetachChildren()
-		{
-			foreach (var c in children.ToList()) c.SetParent(null);
-		}
 		public void Rotate(Vector3 euler) { localRotation = localRotation * Quaternion.Euler(euler); }
 		public void Rotate(float x, float y, float z) { Rotate(new Vector3(x, y, z)); }
 		public void LookAt(Transform target) { LookAt(target.position); }
 		public void LookAt(Vector3 worldPosition) { rotation = Quaternion.LookRotation(worldPosition - position); }
-		public void Translate(Vector3 d) { position += d; }
-		public Vector3 TransformPoint(Vector3 p) => position + p;
-		public Vector3 InverseTransformPoint(Vector3 p) => p - position;
 	}
 
-	public partial class RectTransform : Transform
-	{
-		public Vector2 sizeDelta, anchoredPosition, pivot, anchorMin, anchorMax;
-		public Rect rect => new Rect(0, 0, sizeDelta.x, sizeDelta.y);
-	}
+	public partial class RectTransform : Transform { }
 }

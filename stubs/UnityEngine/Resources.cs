@@ -129,13 +129,12 @@ namespace UnityEngine
 		}
 	}
 
-	public class AsyncOperation : YieldInstruction { public bool isDone => true; public float progress => 1; }
+	public class AsyncOperation : YieldInstruction { }
 
 	public class AssetBundle : Object
 	{
 		public static AssetBundle LoadFromFile(string path) => null;
 		public T LoadAsset<T>(string name) where T : Object => null;
-		public void Unload(bool all) { }
 	}
 
 	public partial class TextAsset : Object
@@ -174,7 +173,7 @@ namespace UnityEngine
 		public static readonly List<string> played = new List<string>();
 		public AudioClip clip;
 		public float volume = 1, pitch = 1;
-		public bool loop, mute, playOnAwake;
+		public bool loop, mute;
 		public bool isPlaying { get; private set; }
 		public void Play()
 		{
@@ -195,15 +194,12 @@ namespace UnityEngine
 	{
 		public Vector3 center, size;
 	}
-	public class Rigidbody : Component { public bool isKinematic, useGravity; }
 	public partial class Renderer : Component
 	{
 		public bool enabled = true;
-		public Material material, sharedMaterial;
+		public Material material;
 		public int sortingOrder;
-		public string sortingLayerName;
 	}
-	public class MeshRenderer : Renderer { }
 
 	public struct AnimatorStateInfo
 	{
@@ -220,8 +216,6 @@ namespace UnityEngine
 		public float speed = 1;
 		public void Play(string name) { state = name; startTime = Time.time; }
 		public void Play(string name, int layer, float normalizedTime) { Play(name); }
-		public void SetTrigger(string name) { Play(name); }
-		public void SetBool(string name, bool value) { }
 		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layer) => new AnimatorStateInfo { state = state, time = Time.time - startTime };
 	}
 

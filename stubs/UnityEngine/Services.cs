@@ -21,7 +21,6 @@ namespace UnityEngine
 		public static void RegisterLogCallback(LogCallback cb) { logMessageReceived += cb; }
 		public static string productName => "Game";
 		public static RuntimePlatform platform => RuntimePlatform.Android;
-		public static bool isEditor => false;
 		public static bool isPlaying => true;
 		public static int targetFrameRate { get; set; }
 		public static SystemLanguage systemLanguage { get; set; } = SystemLanguage.English;
@@ -62,8 +61,6 @@ namespace UnityEngine
 		public static void LogWarning(object message, Object context) { Write(message, LogType.Warning); }
 		public static void LogError(object message) { Write(message, LogType.Error); }
 		public static void LogError(object message, Object context) { Write(message, LogType.Error); }
-		public static void LogFormat(string format, params object[] args) { Write(string.Format(format, args), LogType.Log); }
-		public static void LogErrorFormat(string format, params object[] args) { Write(string.Format(format, args), LogType.Error); }
 		public static void LogException(Exception e) { Write(e, LogType.Exception, e.StackTrace); }
 	}
 
@@ -208,9 +205,6 @@ namespace UnityEngine
 	public partial class Camera : Behaviour
 	{
 		public static Camera main => Object.FindObjectsOfType<Camera>().FirstOrDefault(c => c.CompareTag("MainCamera")) ?? Object.FindObjectOfType<Camera>();
-		public float orthographicSize = 1, depth, nearClipPlane, farClipPlane = 1000;
-		public bool orthographic = true;
-		public int cullingMask = -1;
 		public Vector3 ScreenToWorldPoint(Vector3 p) => new Vector3(p.x - Screen.width / 2f, p.y - Screen.height / 2f, p.z);
 		public Vector3 WorldToScreenPoint(Vector3 p) => new Vector3(p.x + Screen.width / 2f, p.y + Screen.height / 2f, p.z);
 	}
