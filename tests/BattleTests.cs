@@ -12,9 +12,9 @@ public class BattleTests : GameTest
 	static SLongMoneyMgr Money => SingerObject<SLongMoneyMgr>.inst;
 	static decimal Num(string s) => decimal.Parse(s, System.Globalization.CultureInfo.InvariantCulture);
 	static decimal Coins => Num(Money.GetMoney(SLongMoneyMgr.MoneyType.Money1));
+	static new bool Active(string path) => GameHost.Find(path) != null && GameHost.Find(path).activeInHierarchy;
 	static bool Showing<T>() where T : Window => SingerObject<WindowManager>.inst.IsWindowShowing<T>();
 	static bool Shows(string text) => GameHost.Show().Any(l => l.Contains(text));
-	static bool Active(string path) => GameHost.Find(path) != null && GameHost.Find(path).activeInHierarchy;
 
 	/// <summary>Runs frames until the condition holds, at most the given seconds; tells whether it held.</summary>
 	static bool RunUntil(System.Func<bool> done, float seconds)

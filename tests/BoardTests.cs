@@ -14,7 +14,6 @@ public class BoardTests : GameTest
 	static List<int> Cells => SingerObject<GameSceneMgr>.inst.GetThingsByType();
 	static string Coins => SingerObject<SLongMoneyMgr>.inst.GetMoney(SLongMoneyMgr.MoneyType.Money1);
 	static string Diamonds => SingerObject<SLongMoneyMgr>.inst.GetMoney(SLongMoneyMgr.MoneyType.Diamond);
-	static bool Active(string path) => GameHost.Find(path).activeInHierarchy;
 	string Windows => Run("windows");
 
 	// Free units drop at random times: a fixed seed makes them drop at the same times each run.

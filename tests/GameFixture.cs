@@ -35,6 +35,7 @@ public abstract class GameTest : IDisposable
 	}
 
 	protected bool Showing(string window) => Run("windows").Contains(window + " ");
+	protected static bool Active(string path) => GameHost.Find(path).activeInHierarchy;
 
 	protected string Run(params string[] commands)
 	{

@@ -24,7 +24,6 @@ public class InfoTests : GameTest
 
 	static string Diamonds => SingerObject<SLongMoneyMgr>.inst.GetMoney(SLongMoneyMgr.MoneyType.Diamond);
 	static TaskManager Tasks => SingerObject<TaskManager>.inst;
-	bool Active(string path) => GameHost.Find(path).activeInHierarchy;
 
 	[Fact]
 	public void DailyTasksShowProgressAndPayTheirBonusOnce()

@@ -20,7 +20,6 @@ public class MoneyTests : GameTest
 	static string Sum(string a, string b) => (BigInteger.Parse(a) + BigInteger.Parse(b)).ToString();
 	static string Times(string a, long b) => (BigInteger.Parse(a) * b).ToString();
 	static long Num(string n) => long.Parse(n);
-	bool Active(string path) => GameHost.Find(path).activeInHierarchy;
 
 	/// <summary>Runs the game for up to the given seconds until the condition holds.</summary>
 	bool WaitFor(System.Func<bool> condition, float seconds)
