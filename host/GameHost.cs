@@ -81,14 +81,14 @@ public static class GameHost
 	}
 	static void Deliver() { Common_Callback.instance.OnRankinglistCallback(); }
 
-	/// <summary>Finds an object by its scene path, as `show` prints it.</summary>
+	/// <summary>Finds an existing object by its scene path, as `show` prints it; null when there is none.</summary>
 	public static GameObject Find(string path)
 	{
 		var parts = path.Split('/');
-		var root = UnityEngine.Object.FindObjectsOfType<Transform>().FirstOrDefault(t => t.parent == null && t.name == parts[0]);
-		if (root == null) return null;
-		var found = parts.Length == 1 ? root : root.Find(string.Join("/", parts.Skip(1)));
-		return found == null ? null : found.gameObject;
+		var t = UnityEngine.Object.FindObjectsOfType<Transform>().FirstOrDefault(r => r.parent == null && r.name == parts[0]);
+		foreach (var part in parts.Skip(1))
+			t = t == null ? null : Enumerable.Range(0, t.childCount).Select(t.GetChild).FirstOrDefault(c => c != null && c.name == part);
+		return t == null ? null : t.gameObject;
 	}
 
 	public static string PathOf(Transform t) => t.parent == null ? t.name : PathOf(t.parent) + "/" + t.name;
@@ -146,6 +146,7 @@ public static class GameHost
 				Player.Frame();
 				break;
 			case "show":
+				if (words.Length > 1 && Target(1) == null) break;
 				foreach (var l in Show(words.Length > 1 ? words[1] : null)) output.WriteLine(l);
 				break;
 			case "windows":

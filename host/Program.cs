@@ -1,4 +1,4 @@
-// The start: dotnet run --project host -- [--data DIR] [--lang en|zh] [--test] [--rank FILE] [script]
+// The start: dotnet run --project host -- [--data DIR] [--lang en|zh] [--rank FILE] [script]
 using System;
 using System.IO;
 using UnityEngine;
@@ -9,16 +9,14 @@ static class Program
 	{
 		string data = Path.Combine(Environment.CurrentDirectory, "save"), script = null, rank = null;
 		var lang = SystemLanguage.English;
-		bool test = false;
 		for (int i = 0; i < args.Length; i++)
 		{
 			if (args[i] == "--data") data = args[++i];
 			else if (args[i] == "--lang") lang = args[++i] == "zh" ? SystemLanguage.Chinese : SystemLanguage.English;
-			else if (args[i] == "--test") test = true;
 			else if (args[i] == "--rank") rank = args[++i];
 			else script = args[i];
 		}
-		GameHost.Start(data, lang, test);
+		GameHost.Start(data, lang);
 		if (rank != null) GameHost.AnswerRanking(rank);
 		var input = script == null ? Console.In : new StreamReader(script);
 		string line;

@@ -126,6 +126,16 @@ public class BattleTests : GameTest
 	}
 
 	[Fact]
+	public void SwipingAcrossTheEnemyHitsItAsATapDoes()
+	{
+		NewPlayer();
+		var hp = Num(Fight.enemy.Hp);
+		var hit = Num(SingerObject<BattleWrap>.inst.GetMoneyPerSecond(0, false)) * SceneProjectEntry.gameSetting.clickRate / 100;
+		Run("drag " + G + "scene/platform/enemyZone " + G + "scene/platform/battleGrid/pos1");
+		Assert.Equal(hp - hit, Num(Fight.enemy.Hp));
+	}
+
+	[Fact]
 	public void TheBossComesAfterTheLevelsEnemiesAndBeatingItInTimePaysAndShowsVictory()
 	{
 		NewPlayer();

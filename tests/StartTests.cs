@@ -54,6 +54,15 @@ public class StartTests : GameTest
 	}
 
 	[Fact]
+	public void TheHostFindsOnlyObjectsThatExist()
+	{
+		Launch();
+		Assert.Equal("no object " + Windows + "UI_GetMoney(Clone)", Run("show " + Windows + "UI_GetMoney(Clone)").Trim());
+		UI_GetMoney.inst.SetDataAndShow("5", SLongMoneyMgr.MoneyType.Money1);
+		Assert.Contains(Windows + "UI_GetMoney(Clone)/GameObject/Money \"5\"", Run("show " + Windows + "UI_GetMoney(Clone)"));
+	}
+
+	[Fact]
 	public void EscapeClosesTheTopWindowAndTheAndroidSideQuits()
 	{
 		Launch();

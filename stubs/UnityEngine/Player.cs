@@ -48,10 +48,12 @@ namespace UnityEngine
 			behaviours = new List<MonoBehaviour>();
 			destroys.Clear();
 			fixedAccum = 0;
+			touching.Clear();
 			started = false;
 			quitRequested = false;
 			Time.Reset();
 			Input.Reset();
+			Application.ResetLog();
 			PlayerPrefs.Reload();
 			Resources.cache.Clear();
 		}
@@ -75,6 +77,7 @@ namespace UnityEngine
 			{
 				fixedAccum -= Time.fixedDeltaTime;
 				foreach (var b in Live()) Message(b, "FixedUpdate", null);
+				Triggers();
 			}
 			Time.deltaTime = step;
 			foreach (var b in Live())
@@ -100,6 +103,25 @@ namespace UnityEngine
 					if (d.obj) DestroyNow(d.obj);
 				}
 			behaviours.RemoveAll(b => b.destroyed);
+		}
+
+		static HashSet<(BoxCollider, BoxCollider)> touching = new HashSet<(BoxCollider, BoxCollider)>();
+		/// <summary>Two active box colliders that begin to overlap send each other's object OnTriggerEnter.</summary>
+		static void Triggers()
+		{
+			var boxes = Object.FindObjectsOfType<BoxCollider>().Where(c => c.enabled && c.size.x > 0 && c.size.y > 0).ToArray();
+			var now = new HashSet<(BoxCollider, BoxCollider)>();
+			for (int i = 0; i < boxes.Length; i++)
+				for (int j = i + 1; j < boxes.Length; j++)
+				{
+					Vector3 a = boxes[i].transform.position + boxes[i].center, b = boxes[j].transform.position + boxes[j].center;
+					if (Math.Abs(a.x - b.x) * 2 >= boxes[i].size.x + boxes[j].size.x || Math.Abs(a.y - b.y) * 2 >= boxes[i].size.y + boxes[j].size.y) continue;
+					now.Add((boxes[i], boxes[j]));
+					if (touching.Contains((boxes[i], boxes[j]))) continue;
+					boxes[i].gameObject.SendMessage("OnTriggerEnter", boxes[j], SendMessageOptions.DontRequireReceiver);
+					boxes[j].gameObject.SendMessage("OnTriggerEnter", boxes[i], SendMessageOptions.DontRequireReceiver);
+				}
+			touching = now;
 		}
 
 		static void RunInvokes(MonoBehaviour b)

@@ -16,9 +16,10 @@ namespace UnityEngine
 	public static partial class Application
 	{
 		public delegate void LogCallback(string condition, string stackTrace, LogType type);
-		public static event LogCallback logMessageReceived;
+		static LogCallback registered;
 		public static event LogCallback logMessageReceivedThreaded;
-		public static void RegisterLogCallback(LogCallback cb) { logMessageReceived += cb; }
+		/// <summary>One handler: a new one replaces it, null clears it.</summary>
+		public static void RegisterLogCallback(LogCallback cb) { registered = cb; }
 		public static string productName => "Game";
 		public static RuntimePlatform platform => RuntimePlatform.Android;
 		public static bool isPlaying => true;
@@ -34,9 +35,11 @@ namespace UnityEngine
 
 		internal static void Log(string text, string trace, LogType type)
 		{
-			logMessageReceived?.Invoke(text, trace, type);
+			registered?.Invoke(text, trace, type);
 			logMessageReceivedThreaded?.Invoke(text, trace, type);
 		}
+
+		internal static void ResetLog() { registered = null; logMessageReceivedThreaded = null; }
 	}
 
 	public static class Screen
