@@ -151,6 +151,17 @@ public class BoardTests : GameTest
 	}
 
 	[Fact]
+	public void QuickBuyPastLevelFourChargesTheCoinsItShows()
+	{
+		LaunchReturning(7, "7|6", ",\"Game_Moneys\":\"0,100000|1,30|\"");
+		Assert.Contains(QuickBuy + " [role_3]", Run("show " + QuickBuy));
+		Assert.Equal("1,250", Label(G + "btns/Container/btn_qBuy/txt_qBuy"));
+		Run("tap " + QuickBuy, "wait 0.5");
+		Assert.Equal("98750", Coins);
+		Assert.Equal("30", Diamonds);
+	}
+
+	[Fact]
 	public void OneTapMergeMergesEveryPairAfterTheVideo()
 	{
 		StartOnBoard();

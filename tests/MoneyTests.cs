@@ -264,6 +264,23 @@ public class MoneyTests : GameTest
 	}
 
 	[Fact]
+	public void UnitShopGivesTheVideoRowsUnitForTheVideo()
+	{
+		LaunchReturning(9, "9|8");
+		string S = W + "Page_Shop(Clone)/GameObject/ShopView/";
+		Run("tap " + G + "btns/Container/btn_shop", "wait 1");
+		Assert.True(Active(S + "4/buy/ads"));
+		Assert.False(Active(S + "4/buy/coin"));
+		Assert.Equal("3,125", Label(S + "4/buy/price"));
+		string coins = Coins;
+		Run("tap " + S + "4", "wait 2");
+		Assert.True(Showing("Panel_Award"));
+		Assert.Equal(coins, Coins);
+		Assert.Equal(-1004, SingerObject<GameSceneMgr>.inst.GetThingId(2));
+		Assert.True(Active(S + "4/buy/coin"));
+	}
+
+	[Fact]
 	public void DiamondShopGivesFreeDiamondsEverySixHoursAndPacksBuyNothingUnpaid()
 	{
 		Launch();
