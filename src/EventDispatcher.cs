@@ -59,14 +59,11 @@ public class EventDispatcher : SingerObject<EventDispatcher>
         }
     }
     /// <summary>
-    /// Several parameters reach the listeners as one object[] in the order given.
+    /// Two parameters reach the listeners as one object[] in the order given.
     /// </summary>
-    public void DispatchEvent(string key, object param1, object param2, params object[] more)
+    public void DispatchEvent(string key, object param1, object param2)
     {
-        List<object> param = new List<object> { param1, param2 };
-        if (more != null)
-            param.AddRange(more);
-        DispatchEvent(key, (object)param.ToArray());
+        DispatchEvent(key, (object)new object[] { param1, param2 });
     }
     /// <summary>
     /// 清楚特定事件

@@ -28,9 +28,6 @@ public class Panel_RouletteBase : Window
         Close = transform.Find("GameObject/BG/Close").GetComponent<ButtonState>();
         Title = transform.Find("GameObject/BG/Title").GetComponent<LanguageComponent>();
         roulette = transform.Find("GameObject/Roulette").GetComponent<Roulette>();
-        roulette._roulette = transform.Find("GameObject/Roulette/roulette");
-        roulette._adsBtn = transform.Find("GameObject/Ads").GetComponent<ButtonState>();
-        roulette._diamondBtn = transform.Find("GameObject/Diamond").GetComponent<ButtonState>();
         award1 = transform.Find("GameObject/Roulette/roulette/award1").GetComponent<UILabel>();
         award2 = transform.Find("GameObject/Roulette/roulette/award2").GetComponent<UILabel>();
         award3 = transform.Find("GameObject/Roulette/roulette/award3").GetComponent<UILabel>();

@@ -63,11 +63,8 @@ public class Panel_Tips : Panel_TipsBase
 		SingerObject<ResourcesMgr>.inst.Load<GameObject>(UIPath, false);
 	}
 
-	System.Action callBack;
-
-	public void SetDataAndShow(string _content, System.Action _callBack = null)
+	public void SetDataAndShow(string _content)
 	{
-		callBack = _callBack;
 		Show();
 		SetText(Content, SingerObject<LanguageManager>.inst.GetTxt(_content));
 	}
@@ -89,7 +86,5 @@ public class Panel_Tips : Panel_TipsBase
 		base.DoHide();
 
 		SDKManager.Instance.Banner(false);
-		UtilsEvent.Excute(callBack);
-		callBack = null;
 	}
 }

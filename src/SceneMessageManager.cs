@@ -15,7 +15,7 @@ public class SceneMessageManager : SingerObject<SceneMessageManager>
         }
         else
         {
-            Panel_Tips.inst.SetDataAndShow(txt, callBack);
+            Panel_Tips.inst.SetDataAndShow(txt);
         }
     }
 
@@ -28,7 +28,7 @@ public class SceneMessageManager : SingerObject<SceneMessageManager>
         }
         else
         {
-            Panel_Tips.inst.SetDataAndShow(tip.desc, callBack);
+            Panel_Tips.inst.SetDataAndShow(tip.desc);
 
         }
     }

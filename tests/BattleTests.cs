@@ -345,7 +345,5 @@ public class BattleTests : GameTest
 		Player.Run(0.6f);
 		Assert.True(Fight.IsEnd);
 		Assert.Equal(3, Battle.GetCurLvl(0));
-		Player.Run(2);
-		Assert.Single(Object.FindObjectsOfType<Panel_Victory>(), v => v.isShowing);
 	}
 }

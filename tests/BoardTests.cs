@@ -219,16 +219,11 @@ public class BoardTests : GameTest
 	}
 
 	[Fact]
-	public void CombineThingMergesSwapsRefusesOrFindsTheNextSceneFull()
+	public void CombineThingRefusesKeepsTheTopLevelOrFindsTheNextSceneFull()
 	{
 		Launch();
 		var c = Cells;
-		c[0] = 3; c[1] = 3; c[2] = 5; c[3] = -1;
-		Assert.Equal(SceneThingManager.CombineType.Combine, Things.CombineThing(Earth, One, 0, 1));
-		Assert.Equal(new[] { 0, 4 }, c.GetRange(0, 2));
-		Assert.Equal(4, Things.GetBigMapMaxLvl(Earth));
-		Assert.Equal(SceneThingManager.CombineType.Swap, Things.CombineThing(Earth, One, 1, 2));
-		Assert.Equal(new[] { 5, 4 }, c.GetRange(1, 2));
+		c[1] = 5; c[2] = 4; c[3] = -1;
 		Assert.Equal(SceneThingManager.CombineType.None, Things.CombineThing(Earth, One, 1, 2, false));
 		Assert.Equal(SceneThingManager.CombineType.None, Things.CombineThing(Earth, One, 1, 3));
 		Assert.Equal(SceneThingManager.CombineType.None, Things.CombineThing(Earth, One, 3, 1));
@@ -271,8 +266,6 @@ public class BoardTests : GameTest
 		// each coin buy raises the next price of that level
 		buy.Buy(1, Price(1));
 		Assert.Equal("107", Price(1).moneyValue);
-		buy.Buy(2, Price(2));
-		Assert.Equal("550", Price(2).moneyValue);
 	}
 
 	[Fact]

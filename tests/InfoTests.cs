@@ -124,21 +124,6 @@ public class InfoTests : GameTest
 	}
 
 	[Fact]
-	public void TipsOfThePanelKindRunTheirCallbackWhenClosed()
-	{
-		LaunchReturning(2);
-		TableDescriptionList.inst.list[2].tipsId = 1;
-		SingerMonoObject<TimeAwardNewManager>.inst.OnAwardPackageTimeEnd();
-		Run("wait 1");
-		Assert.Equal("A gift pack has arrived!", Label(W + "Page_Tips(Clone)/GameObject/Content"));
-		Assert.False(Showing("Panel_Fixed"));
-		Run("tap " + W + "Page_Tips(Clone)/GameObject/OK", "wait 1");
-		Assert.False(Showing("Panel_Tips"));
-		Assert.True(Showing("Panel_Fixed"));
-		TableDescriptionList.inst.list[2].tipsId = 0;
-	}
-
-	[Fact]
 	public void VipOfferGrantsNothingWhenBillingAnswersUnpaid()
 	{
 		LaunchReturning(2);

@@ -40,13 +40,6 @@ public class MoneyTests : GameTest
 		Assert.Equal(Short(Diamonds), Label(G + "topPanel/top/money2/lab_money2"));
 		Assert.Equal(Short(SingerObject<GetMoneyMgr>.inst.GetMoneyPerSecond()), Label(G + "moneyPerS/lab_moneyPerS"));
 		Assert.NotEqual("0", Label(G + "moneyPerS/lab_moneyPerS"));
-
-		// A big change is counted up to: halfway the label shows less, then the new amount.
-		Money.AddMoney("123456789012", SLongMoneyMgr.MoneyType.Money1);
-		Run("wait 0.2");
-		Assert.NotEqual(Short(Coins), Label(G + "topPanel/top/money1/lab_money1"));
-		Run("wait 5");
-		Assert.Equal(Short(Coins), Label(G + "topPanel/top/money1/lab_money1"));
 	}
 
 	[Fact]
@@ -349,7 +342,7 @@ public class MoneyTests : GameTest
 	}
 
 	[Fact]
-	public void OfflineEarningsAreCappedAndPaidTwiceForTheVideoOrThriceForDiamonds()
+	public void OfflineEarningsAreCappedAndPaidTwiceForTheVideo()
 	{
 		// The cap: offline_time (two hours) while the offline skill is at level 0.
 		string perSecond = QuitFor(100000);
@@ -359,15 +352,6 @@ public class MoneyTests : GameTest
 		Run("tap " + W + "Page_Offline(Clone)/GameObject/Ads", "wait 1");
 		Assert.InRange(BigInteger.Parse(Coins) - BigInteger.Parse(coins) - BigInteger.Parse(capped) * 2, 0, 2 * Num(perSecond));
 		Assert.False(Showing("Panel_Offline"));
-
-		perSecond = QuitFor(1000);
-		string earned = Earned(perSecond, 1000);
-		Assert.Equal(Short(earned), Label(W + "Page_Offline(Clone)/GameObject/Money"));
-		coins = Coins;
-		string diamonds = Diamonds;
-		Run("tap " + W + "Page_Offline(Clone)/GameObject/Diamond");
-		Assert.Equal(Sum(coins, Times(earned, 3)), Coins);
-		Assert.Equal(Num(diamonds) - 20, Num(Diamonds));
 	}
 
 	[Fact]

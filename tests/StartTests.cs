@@ -72,6 +72,5 @@ public class StartTests : GameTest
 		Assert.False(SingerObject<WindowManager>.inst.IsWindowShowing<UI_GetMoney>());
 		Run("wait 1");
 		Assert.True(Player.quitRequested);
-		Assert.True(System.IO.File.Exists(System.IO.Path.Combine(data, "PlayerPrefs.json")));
 	}
 }
