@@ -23,10 +23,7 @@ namespace UnityEngine
 
 		public static T Instantiate<T>(T original) where T : Object => (T)Clone(original, null, false, Vector3.zero);
 		public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Clone(original, parent, false, Vector3.zero);
-		public static T Instantiate<T>(T original, Transform parent, bool worldStays) where T : Object => (T)Clone(original, parent, false, Vector3.zero);
 		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object => (T)Clone(original, null, true, position);
-		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object => (T)Clone(original, parent, true, position);
-		public static Object Instantiate(Object original) => Clone(original, null, false, Vector3.zero);
 
 		public static void Destroy(Object obj) { Destroy(obj, 0); }
 		public static void Destroy(Object obj, float t)
@@ -146,7 +143,6 @@ namespace UnityEngine
 		public int layer;
 		public string tag = "Untagged";
 
-		public GameObject() : this("New Game Object") { }
 		public GameObject(string name, params Type[] types)
 		{
 			this.name = name;
@@ -205,7 +201,6 @@ namespace UnityEngine
 
 		public T GetComponent<T>() => Provide((T)(object)components.FirstOrDefault(c => c is T && !c.destroyed));
 		public Component GetComponent(Type type) => components.FirstOrDefault(c => type.IsInstanceOfType(c) && !c.destroyed);
-		public Component GetComponent(string type) => components.FirstOrDefault(c => c.GetType().Name == type && !c.destroyed);
 		public T[] GetComponents<T>() => components.Where(c => !c.destroyed).OfType<T>().ToArray();
 		public T GetComponentInChildren<T>() => GetComponentInChildren<T>(false);
 		public T GetComponentInChildren<T>(bool includeInactive) => Provide(GetComponentsInChildren<T>(includeInactive).FirstOrDefault());
@@ -222,19 +217,7 @@ namespace UnityEngine
 			r.AddRange(go.GetComponents<T>());
 			foreach (var t in go.transform.children) Collect(t.gameObject, inactive, r);
 		}
-		public T GetComponentInParent<T>()
-		{
-			for (var t = transform; t != null; t = t.parent)
-			{
-				var c = t.gameObject.GetComponent<T>();
-				if (c != null) return c;
-			}
-			return default(T);
-		}
 
-		public void SendMessage(string method) { SendMessage(method, null, SendMessageOptions.RequireReceiver); }
-		public void SendMessage(string method, object value) { SendMessage(method, value, SendMessageOptions.RequireReceiver); }
-		public void SendMessage(string method, SendMessageOptions options) { SendMessage(method, null, options); }
 		public void SendMessage(string method, object value, SendMessageOptions options)
 		{
 			bool got = false;
@@ -243,11 +226,6 @@ namespace UnityEngine
 					got |= Player.Message(m, method, value);
 			if (!got && options == SendMessageOptions.RequireReceiver)
 				Debug.LogError("SendMessage " + method + " has no receiver on " + name);
-		}
-		public void BroadcastMessage(string method, object value = null, SendMessageOptions options = SendMessageOptions.DontRequireReceiver)
-		{
-			SendMessage(method, value, SendMessageOptions.DontRequireReceiver);
-			foreach (var t in transform.children.ToList()) t.gameObject.BroadcastMessage(method, value, options);
 		}
 
 		public static GameObject Find(string name)
@@ -275,17 +253,11 @@ namespace UnityEngine
 		public GameObject gameObject { get; internal set; }
 		public Transform transform => gameObject.transform;
 		public override string name { get { return gameObject.name; } set { gameObject.name = value; } }
-		public string tag { get { return gameObject.tag; } set { gameObject.tag = value; } }
 		public T GetComponent<T>() => gameObject.GetComponent<T>();
-		public Component GetComponent(Type type) => gameObject.GetComponent(type);
 		public T[] GetComponents<T>() => gameObject.GetComponents<T>();
 		public T GetComponentInChildren<T>() => gameObject.GetComponentInChildren<T>();
 		public T GetComponentInChildren<T>(bool includeInactive) => gameObject.GetComponentInChildren<T>(includeInactive);
-		public T[] GetComponentsInChildren<T>() => gameObject.GetComponentsInChildren<T>();
 		public T[] GetComponentsInChildren<T>(bool includeInactive) => gameObject.GetComponentsInChildren<T>(includeInactive);
-		public T GetComponentInParent<T>() => gameObject.GetComponentInParent<T>();
-		public void SendMessage(string method, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) { gameObject.SendMessage(method, value, options); }
-		public void BroadcastMessage(string method, object value = null) { gameObject.BroadcastMessage(method, value); }
 		public bool CompareTag(string t) => gameObject.tag == t;
 	}
 
@@ -344,34 +316,15 @@ namespace UnityEngine
 			co.Step();
 			return co;
 		}
-		public Coroutine StartCoroutine(string method)
-		{
-			var m = Player.FindMethod(GetType(), method);
-			return StartCoroutine((IEnumerator)m.Invoke(this, null));
-		}
-		public void StopCoroutine(IEnumerator routine)
-		{
-			foreach (var c in coroutines.ToList()) if (c.routine == routine) c.Stop();
-		}
-		public void StopCoroutine(Coroutine co) { if (co != null) co.Stop(); }
-		public void StopCoroutine(string method)
-		{
-			foreach (var c in coroutines.ToList()) if (c.method == method) c.Stop();
-		}
 		public void StopAllCoroutines()
 		{
 			foreach (var c in coroutines.ToList()) c.Stop();
 		}
 
-		public void Invoke(string method, float time) { invokes.Add(new Player.Invocation(method, Time.time + time, -1)); }
-		public void InvokeRepeating(string method, float time, float rate) { invokes.Add(new Player.Invocation(method, Time.time + time, rate)); }
-		public void CancelInvoke() { invokes.Clear(); }
-		public void CancelInvoke(string method) { invokes.RemoveAll(i => i.method == method); }
-		public bool IsInvoking() => invokes.Count > 0;
-		public bool IsInvoking(string method) => invokes.Any(i => i.method == method);
+		public void Invoke(string method, float time) { invokes.Add(new Player.Invocation(method, Time.time + time)); }
 	}
 
-	public partial class Transform : Component, IEnumerable
+	public partial class Transform : Component
 	{
 		internal Transform _parent;
 		internal readonly List<Transform> children = new List<Transform>();
@@ -390,17 +343,10 @@ namespace UnityEngine
 			get { return _parent == null ? localRotation : _parent.rotation * localRotation; }
 			set { localRotation = value; }
 		}
-		public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
-		public Vector3 lossyScale => _parent == null ? localScale : Vector3.Scale(_parent.lossyScale, localScale);
-		public Vector3 up => rotation * Vector3.up;
-		public Vector3 right => rotation * Vector3.right;
-		public Vector3 forward => rotation * Vector3.forward;
 
 		public Transform parent { get { return _parent; } set { SetParent(value, true); } }
-		public Transform root => _parent == null ? this : _parent.root;
 		public int childCount => children.Count;
 		public Transform GetChild(int i) => children[i];
-		public IEnumerator GetEnumerator() => children.ToList().GetEnumerator();
 
 		internal void Attach(Transform p)
 		{
@@ -452,7 +398,6 @@ namespace UnityEngine
 			_parent.children.Insert(Math.Max(0, Math.Min(i, _parent.children.Count)), this);
 		}
 		public void Rotate(Vector3 euler) { localRotation = localRotation * Quaternion.Euler(euler); }
-		public void Rotate(float x, float y, float z) { Rotate(new Vector3(x, y, z)); }
 		public void LookAt(Transform target) { LookAt(target.position); }
 		public void LookAt(Vector3 worldPosition) { rotation = Quaternion.LookRotation(worldPosition - position); }
 	}

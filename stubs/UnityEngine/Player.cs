@@ -21,8 +21,8 @@ namespace UnityEngine
 		internal class Invocation
 		{
 			public string method;
-			public float time, rate;
-			public Invocation(string method, float time, float rate) { this.method = method; this.time = time; this.rate = rate; }
+			public float time;
+			public Invocation(string method, float time) { this.method = method; this.time = time; }
 		}
 
 		/// <summary>Runs the [RuntimeInitializeOnLoadMethod] statics once.</summary>
@@ -108,7 +108,7 @@ namespace UnityEngine
 			foreach (var i in b.invokes.ToList())
 			{
 				if (i.time > Time.time || !b.invokes.Contains(i)) continue;
-				if (i.rate < 0) b.invokes.Remove(i); else i.time += Math.Max(i.rate, FrameStep);
+				b.invokes.Remove(i);
 				Message(b, i.method, null);
 			}
 		}
@@ -195,15 +195,11 @@ namespace UnityEngine
 		internal float seconds;
 		public WaitForSeconds(float seconds) { this.seconds = seconds; }
 	}
-	public class WaitForSecondsRealtime : WaitForSeconds { public WaitForSecondsRealtime(float s) : base(s) { } }
 	public class WaitForEndOfFrame : YieldInstruction { }
-	public class WaitForFixedUpdate : YieldInstruction { }
 
 	public sealed class Coroutine : YieldInstruction
 	{
 		readonly MonoBehaviour owner;
-		internal readonly IEnumerator routine;
-		internal string method;
 		readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
 		float waitUntil;
 		Coroutine waitFor;
@@ -212,7 +208,6 @@ namespace UnityEngine
 		internal Coroutine(MonoBehaviour owner, IEnumerator routine)
 		{
 			this.owner = owner;
-			this.routine = routine;
 			stack.Push(routine);
 		}
 
@@ -263,9 +258,6 @@ namespace UnityEngine
 	{
 		public static float time { get; private set; }
 		public static float deltaTime { get; internal set; }
-		public static float unscaledDeltaTime { get; private set; }
-		public static float unscaledTime { get; private set; }
-		public static float realtimeSinceStartup => unscaledTime;
 		public static float fixedDeltaTime { get; set; } = 0.02f;
 		public static int frameCount { get; private set; }
 		public static float timeScale { get; set; } = 1;
@@ -273,14 +265,12 @@ namespace UnityEngine
 		internal static void Advance(float step)
 		{
 			frameCount++;
-			unscaledDeltaTime = step;
-			unscaledTime += step;
 			deltaTime = step * timeScale;
 			time += deltaTime;
 		}
 		internal static void Reset()
 		{
-			time = deltaTime = unscaledDeltaTime = unscaledTime = 0;
+			time = deltaTime = 0;
 			frameCount = 0;
 			timeScale = 1;
 		}
