@@ -4,7 +4,7 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
+	public enum TextAnchor { LowerRight }
 
 	public class GUIStyleState
 	{
@@ -19,14 +19,13 @@ namespace UnityEngine
 		public GUIStyleState normal = new GUIStyleState();
 	}
 
-	public class GUISkin { public GUIStyle button = new GUIStyle(), label = new GUIStyle(); }
+	public class GUISkin { public GUIStyle button = new GUIStyle(); }
 
 	public static class GUI
 	{
 		/// <summary>The texts drawn by OnGUI in the last frame; buttons in brackets.</summary>
 		public static readonly List<string> drawn = new List<string>();
 		public static GUISkin skin { get; } = new GUISkin();
-		public static void Label(Rect rect, string text) { drawn.Add(text); }
 		public static void Label(Rect rect, string text, GUIStyle style) { drawn.Add(text); }
 		/// <summary>No pointer reaches the immediate-mode GUI here: a button is drawn, never pressed.</summary>
 		public static bool Button(Rect rect, string text) { drawn.Add("[" + text + "]"); return false; }
@@ -66,9 +65,7 @@ namespace UnityEngine
 
 	public partial class Material
 	{
-		readonly Dictionary<string, float> floats = new Dictionary<string, float>();
-		public void SetFloat(string name, float value) { floats[name] = value; }
-		public float GetFloat(string name) => floats.TryGetValue(name, out var v) ? v : 0;
+		public void SetFloat(string name, float value) { }
 		public void SetVector(string name, Vector4 value) { }
 	}
 }

@@ -16,7 +16,6 @@ namespace UnityEngine
 		public static string root = Path.Combine(AppContext.BaseDirectory, "Resources");
 		internal static readonly Dictionary<string, Object> cache = new Dictionary<string, Object>();
 
-		public static Object Load(string path) => Load(path, typeof(Object));
 		public static T Load<T>(string path) where T : Object => Load(path, typeof(T)) as T;
 		public static Object Load(string path, Type type)
 		{
@@ -142,48 +141,38 @@ namespace UnityEngine
 		public TextAsset() { }
 		public TextAsset(string text) { this.text = text; }
 		public string text { get; private set; } = "";
-		public byte[] bytes => System.Text.Encoding.UTF8.GetBytes(text);
 	}
 
-	public partial class Texture : Object { public int width, height; }
+	public partial class Texture : Object { }
 	public partial class Texture2D : Texture
 	{
-		public Texture2D() { }
-		public Texture2D(int width, int height) { this.width = width; this.height = height; }
+		public Texture2D(int width, int height) { }
 	}
-	public partial class Sprite : Object { }
 	public class Shader : Object { public static Shader Find(string name) => new Shader { name = name }; }
 	public partial class Material : Object
 	{
 		public Shader shader;
 		public Texture mainTexture;
-		public Color color = Color.white;
-		public Material() { }
 		public Material(Shader shader) { this.shader = shader; }
-		public Material(Material m) { shader = m.shader; mainTexture = m.mainTexture; color = m.color; }
 	}
 	public partial class Font : Object { }
 	public partial class Mesh : Object { }
-	public partial class AudioClip : Object { public float length = 1; }
-	public class ScriptableObject : Object { }
+	public partial class AudioClip : Object { }
 
 	/// <summary>State only: no sound. What is played is recorded in the log.</summary>
 	public partial class AudioSource : Behaviour
 	{
 		public static readonly List<string> played = new List<string>();
 		public AudioClip clip;
-		public float volume = 1, pitch = 1;
-		public bool loop, mute;
+		public float volume = 1;
+		public bool loop;
 		public bool isPlaying { get; private set; }
 		public void Play()
 		{
 			isPlaying = true;
 			if (clip != null) played.Add(clip.name);
 		}
-		public void PlayOneShot(AudioClip c) { PlayOneShot(c, 1); }
-		public void PlayOneShot(AudioClip c, float scale) { if (c != null) played.Add(c.name); }
 		public void Stop() { isPlaying = false; }
-		public void Pause() { isPlaying = false; }
 	}
 
 	public partial class Collider : Component
@@ -193,12 +182,6 @@ namespace UnityEngine
 	public partial class BoxCollider : Collider
 	{
 		public Vector3 center, size;
-	}
-	public partial class Renderer : Component
-	{
-		public bool enabled = true;
-		public Material material;
-		public int sortingOrder;
 	}
 
 	public struct AnimatorStateInfo
@@ -213,15 +196,11 @@ namespace UnityEngine
 	{
 		string state = "";
 		float startTime;
-		public float speed = 1;
 		public void Play(string name) { state = name; startTime = Time.time; }
-		public void Play(string name, int layer, float normalizedTime) { Play(name); }
 		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layer) => new AnimatorStateInfo { state = state, time = Time.time - startTime };
 	}
 
 	[AttributeUsage(AttributeTargets.Field, AllowMultiple = true)] public class HeaderAttribute : PropertyAttribute { public HeaderAttribute(string header) { } }
-	[AttributeUsage(AttributeTargets.Field)] public class TooltipAttribute : PropertyAttribute { public TooltipAttribute(string tip) { } }
-	[AttributeUsage(AttributeTargets.Field)] public class RangeAttribute : PropertyAttribute { public RangeAttribute(float min, float max) { } }
 	[AttributeUsage(AttributeTargets.Field)] public class SerializeField : Attribute { }
 	[AttributeUsage(AttributeTargets.Field)] public class HideInInspector : Attribute { }
 	public abstract class PropertyAttribute : Attribute { }

@@ -9,9 +9,9 @@ using System.Text.Json.Serialization.Metadata;
 
 namespace UnityEngine
 {
-	public enum RuntimePlatform { OSXEditor, OSXPlayer, WindowsPlayer, WindowsEditor, IPhonePlayer, Android, LinuxPlayer }
+	public enum RuntimePlatform { OSXEditor, WindowsEditor, Android }
 	public enum SystemLanguage { Chinese, English, French, German, Japanese, Korean, ChineseSimplified, ChineseTraditional, Unknown }
-	public enum LogType { Error, Assert, Warning, Log, Exception }
+	public enum LogType { Error, Warning, Log, Exception }
 
 	public static partial class Application
 	{
@@ -21,7 +21,6 @@ namespace UnityEngine
 		public static void RegisterLogCallback(LogCallback cb) { logMessageReceived += cb; }
 		public static string productName => "Game";
 		public static RuntimePlatform platform => RuntimePlatform.Android;
-		public static bool isPlaying => true;
 		public static int targetFrameRate { get; set; }
 		public static SystemLanguage systemLanguage { get; set; } = SystemLanguage.English;
 		static string dataPath = Path.Combine(Path.GetTempPath(), "game-data");
@@ -56,11 +55,8 @@ namespace UnityEngine
 			Application.Log("" + message, trace, type);
 		}
 		public static void Log(object message) { Write(message, LogType.Log); }
-		public static void Log(object message, Object context) { Write(message, LogType.Log); }
 		public static void LogWarning(object message) { Write(message, LogType.Warning); }
-		public static void LogWarning(object message, Object context) { Write(message, LogType.Warning); }
 		public static void LogError(object message) { Write(message, LogType.Error); }
-		public static void LogError(object message, Object context) { Write(message, LogType.Error); }
 		public static void LogException(Exception e) { Write(e, LogType.Exception, e.StackTrace); }
 	}
 
@@ -85,16 +81,11 @@ namespace UnityEngine
 
 		static void Set(string key, object v) { Values[key] = JsonSerializer.SerializeToElement(v); }
 		public static void SetInt(string key, int v) { Set(key, v); }
-		public static void SetFloat(string key, float v) { Set(key, v); }
 		public static void SetString(string key, string v) { Set(key, v ?? ""); }
 		public static int GetInt(string key, int def = 0) =>
 			Values.TryGetValue(key, out var e) && e.ValueKind == JsonValueKind.Number && e.TryGetInt32(out var i) ? i : def;
-		public static float GetFloat(string key, float def = 0) =>
-			Values.TryGetValue(key, out var e) && e.ValueKind == JsonValueKind.Number ? e.GetSingle() : def;
 		public static string GetString(string key, string def = "") =>
 			Values.TryGetValue(key, out var e) && e.ValueKind == JsonValueKind.String ? e.GetString() : def;
-		public static bool HasKey(string key) => Values.ContainsKey(key);
-		public static void DeleteKey(string key) { Values.Remove(key); }
 		public static void DeleteAll() { Values.Clear(); }
 		public static void Save()
 		{
@@ -136,22 +127,13 @@ namespace UnityEngine
 		public static string ToJson(object obj) => ToJson(obj, false);
 		public static string ToJson(object obj, bool pretty) =>
 			obj == null ? "" : JsonSerializer.Serialize(obj, obj.GetType(), new JsonSerializerOptions(options) { WriteIndented = pretty });
-		public static void FromJsonOverwrite(string json, object target)
-		{
-			var read = FromJson(json, target.GetType());
-			using (var doc = JsonDocument.Parse(json))
-				foreach (var f in target.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
-					if (doc.RootElement.TryGetProperty(f.Name, out _)) f.SetValue(target, f.GetValue(read));
-		}
 	}
 
 	public enum KeyCode { None, Backspace, Tab, Return, Escape, Space, A, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z, Mouse0, Mouse1 }
-	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
 	public struct Touch
 	{
 		public int fingerId;
-		public Vector2 position, deltaPosition;
-		public TouchPhase phase;
+		public Vector2 position;
 	}
 
 	/// <summary>Fed by the host and the tests: SetPointer and PressKey.</summary>
@@ -159,7 +141,6 @@ namespace UnityEngine
 	{
 		static Vector3 pointer;
 		static bool held, wasHeld, nextHeld;
-		static Vector3 lastPointer;
 		static readonly HashSet<KeyCode> pressed = new HashSet<KeyCode>(), pending = new HashSet<KeyCode>();
 
 		public static void SetPointer(Vector3 screenPos, bool isHeld) { pointer = screenPos; nextHeld = isHeld; }
@@ -172,32 +153,24 @@ namespace UnityEngine
 			pressed.Clear();
 			pressed.UnionWith(pending);
 			pending.Clear();
-			lastPointer = mousePosition;
 			mousePosition = pointer;
 		}
 		internal static void Reset()
 		{
-			pointer = lastPointer = mousePosition = Vector3.zero;
+			pointer = mousePosition = Vector3.zero;
 			held = wasHeld = nextHeld = false;
 			pressed.Clear();
 			pending.Clear();
 		}
 
 		public static Vector3 mousePosition { get; private set; }
-		public static bool GetKey(KeyCode k) => pressed.Contains(k);
 		public static bool GetKeyDown(KeyCode k) => pressed.Contains(k);
-		public static bool GetKeyUp(KeyCode k) => false;
-		public static bool GetMouseButton(int b) => b == 0 && held;
-		public static bool GetMouseButtonDown(int b) => b == 0 && held && !wasHeld;
-		public static bool GetMouseButtonUp(int b) => b == 0 && !held && wasHeld;
 		public static int touchCount => held || wasHeld ? 1 : 0;
 		public static Touch[] touches => Enumerable.Range(0, touchCount).Select(GetTouch).ToArray();
 		public static Touch GetTouch(int i) => new Touch
 		{
 			fingerId = 0,
 			position = mousePosition,
-			deltaPosition = mousePosition - lastPointer,
-			phase = !wasHeld ? TouchPhase.Began : !held ? TouchPhase.Ended : mousePosition == lastPointer ? TouchPhase.Stationary : TouchPhase.Moved,
 		};
 	}
 

@@ -6,8 +6,7 @@ namespace UnityEngine
 	public class CanvasRenderer : Component
 	{
 		public bool cull;
-		public Mesh mesh;
-		public void SetMesh(Mesh mesh) { this.mesh = mesh; }
+		public void SetMesh(Mesh mesh) { }
 	}
 }
 
@@ -20,7 +19,7 @@ namespace UnityEngine.EventSystems
 
 namespace UnityEngine.UI
 {
-	public enum CanvasUpdate { Prelayout, Layout, PostLayout, PreRender, LatePreRender }
+	public enum CanvasUpdate { PreRender }
 
 	public class VertexHelper
 	{
