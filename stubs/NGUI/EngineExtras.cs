@@ -3,7 +3,6 @@ namespace UnityEngine
 {
 	public partial struct RaycastHit
 	{
-		public Vector3 point;
 		public Vector3 normal;
 	}
 }

@@ -17,14 +17,12 @@ public class InvGameItem
 {
 	public enum Quality { Q0, Q1, Q2, Q3, Q4, Q5, Q6, Q7, Q8, Q9, Q10, Q11 }
 
-	public int baseItemID;
 	public Quality quality;
 	public int itemLevel = 1;
 	public InvBaseItem baseItem;
 
 	public InvGameItem(int id, InvBaseItem bi)
 	{
-		baseItemID = id;
 		baseItem = bi;
 	}
 }

@@ -80,7 +80,7 @@ public class UICamera : MonoBehaviour
 	{
 		hoveredObject = go;
 		lastWorldPosition = go.transform.position;
-		lastHit = new RaycastHit { point = lastWorldPosition, normal = Vector3.back };
+		lastHit = new RaycastHit { normal = Vector3.back };
 	}
 
 	static void Send(GameObject go, string message, object arg)
@@ -114,23 +114,17 @@ public class UICamera : MonoBehaviour
 public class UIEventListener : MonoBehaviour
 {
 	public delegate void VoidDelegate(GameObject go);
-	public delegate void BoolDelegate(GameObject go, bool state);
 	public delegate void VectorDelegate(GameObject go, Vector2 delta);
-	public delegate void ObjectDelegate(GameObject go, GameObject obj);
 
 	[System.NonSerialized] public VoidDelegate onClick;
-	[System.NonSerialized] public BoolDelegate onPress;
 	[System.NonSerialized] public VoidDelegate onDragStart;
 	[System.NonSerialized] public VectorDelegate onDrag;
 	[System.NonSerialized] public VoidDelegate onDragEnd;
-	[System.NonSerialized] public ObjectDelegate onDrop;
 
 	void OnClick() { if (onClick != null) onClick(gameObject); }
-	void OnPress(bool isPressed) { if (onPress != null) onPress(gameObject, isPressed); }
 	void OnDragStart() { if (onDragStart != null) onDragStart(gameObject); }
 	void OnDrag(Vector2 delta) { if (onDrag != null) onDrag(gameObject, delta); }
 	void OnDragEnd() { if (onDragEnd != null) onDragEnd(gameObject); }
-	void OnDrop(GameObject go) { if (onDrop != null) onDrop(gameObject, go); }
 
 	public static UIEventListener Get(GameObject go)
 	{

@@ -1,5 +1,4 @@
 // Stand-in for the NGUI interface kit: widgets, panels, root, atlas, bars, button, grid, scroll view (state only).
-using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>What widgets and panels share: an alpha that TweenAlpha drives.</summary>
@@ -13,7 +12,6 @@ public class UIWidget : UIRect
 	public Color color = Color.white;
 	public int depth;
 	public int width = 100;
-	public int height = 100;
 	Material mMaterial;
 
 	public override float alpha
@@ -41,7 +39,6 @@ public class UILabel : UIWidget
 	public string text = "";
 	public Color effectColor = Color.black;
 	public Font trueTypeFont;
-	public int fontSize = 20;
 }
 
 public class UISprite : UIWidget
@@ -101,23 +98,15 @@ public class UISlider : UIProgressBar
 {
 }
 
-/// <summary>A button: runs onClick on a click while enabled; a disabled button takes no input (see UICamera).</summary>
+/// <summary>A button: a disabled button takes no input (see UICamera).</summary>
 public class UIButton : MonoBehaviour
 {
 	public bool isEnabled = true;
-	[System.NonSerialized] public List<EventDelegate> onClick = new List<EventDelegate>();
-
-	void OnClick()
-	{
-		if (isEnabled) EventDelegate.Execute(onClick);
-	}
 }
 
 /// <summary>Lays its active children out in cells, in sibling order, maxPerLine to a line (0: one line).</summary>
 public class UIGrid : MonoBehaviour
 {
-	public enum Arrangement { Horizontal, Vertical }
-	public Arrangement arrangement = Arrangement.Horizontal;
 	public float cellWidth = 200f;
 	public float cellHeight = 200f;
 	public int maxPerLine = 0;
@@ -132,9 +121,7 @@ public class UIGrid : MonoBehaviour
 			int along = maxPerLine > 0 ? i % maxPerLine : i;
 			int across = maxPerLine > 0 ? i / maxPerLine : 0;
 			float z = t.localPosition.z;
-			t.localPosition = arrangement == Arrangement.Horizontal
-				? new Vector3(along * cellWidth, -across * cellHeight, z)
-				: new Vector3(across * cellWidth, -along * cellHeight, z);
+			t.localPosition = new Vector3(along * cellWidth, -across * cellHeight, z);
 			i++;
 		}
 	}
@@ -146,14 +133,10 @@ public class UIScrollView : MonoBehaviour
 	public void ResetPosition() { }
 }
 
-/// <summary>A sprite flip-book; there are no frames here, so it only keeps whether it plays.</summary>
+/// <summary>A sprite flip-book; there are no frames here, so playing it does nothing.</summary>
 public class UISpriteAnimation : MonoBehaviour
 {
-	bool mPlaying = true;
+	public void Play() { }
 
-	public bool isPlaying { get { return mPlaying; } }
-
-	public void Play() { mPlaying = true; }
-
-	public void ResetToBeginning() { mPlaying = true; }
+	public void ResetToBeginning() { }
 }
