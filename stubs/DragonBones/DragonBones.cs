@@ -10,7 +10,6 @@ namespace DragonBones
 	{
 		public const string COMPLETE = "complete";
 		public const string LOOP_COMPLETE = "loopComplete";
-		public string type;
 		public AnimationState animationState;
 	}
 
@@ -89,7 +88,7 @@ namespace DragonBones
 		internal void Raise(string type, AnimationState state)
 		{
 			ListenerDelegate<EventObject> l;
-			if (listeners.TryGetValue(type, out l)) l(type, new EventObject { type = type, animationState = state });
+			if (listeners.TryGetValue(type, out l)) l(type, new EventObject { animationState = state });
 		}
 
 		void Update()
@@ -100,7 +99,6 @@ namespace DragonBones
 
 	public class TextureAtlasData
 	{
-		public string name;
 	}
 
 	public class UnityFactory
@@ -116,7 +114,7 @@ namespace DragonBones
 
 		public void LoadData(UnityDragonBonesData data)
 		{
-			atlases[data.dataName] = new TextureAtlasData { name = data.dataName };
+			atlases[data.dataName] = new TextureAtlasData();
 		}
 
 		// Puts the armature on gameObject (or a new object), with one child for its display.

@@ -1,9 +1,9 @@
 // Stand-in for Unity Purchasing: the store types IAPManager implements and reads (src/ never initialises a store).
 namespace UnityEngine.Purchasing
 {
-	public enum InitializationFailureReason { PurchasingUnavailable, NoProductsAvailable, AppNotKnown }
-	public enum PurchaseFailureReason { PurchasingUnavailable, ExistingPurchasePending, ProductUnavailable, SignatureInvalid, UserCancelled, PaymentDeclined, DuplicateTransaction, Unknown }
-	public enum PurchaseProcessingResult { Complete, Pending }
+	public enum InitializationFailureReason { }
+	public enum PurchaseFailureReason { }
+	public enum PurchaseProcessingResult { Complete }
 
 	public class ProductDefinition
 	{

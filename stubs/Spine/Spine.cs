@@ -7,7 +7,6 @@ namespace Spine
 	public class TrackEntry
 	{
 		public int TrackIndex;
-		public string AnimationName;
 		public bool Loop;
 		internal float time;
 	}
@@ -22,7 +21,7 @@ namespace Spine
 
 		public TrackEntry SetAnimation(int trackIndex, string animationName, bool loop)
 		{
-			return tracks[trackIndex] = new TrackEntry { TrackIndex = trackIndex, AnimationName = animationName, Loop = loop };
+			return tracks[trackIndex] = new TrackEntry { TrackIndex = trackIndex, Loop = loop };
 		}
 
 		internal TrackEntry GetCurrent(int trackIndex)
