@@ -177,7 +177,7 @@ namespace UnityEngine
 
 	public partial class Collider : Component
 	{
-		public bool enabled = true, isTrigger;
+		public bool enabled = true;
 	}
 	public partial class BoxCollider : Collider
 	{
