@@ -156,7 +156,7 @@ public class BattleManager : SingerMonoObject<BattleManager>
 			return;
 		}
 		for(int i = 0;i < diff;i++){
-			figthers[curBimMap].Add(null);
+			UtilsCollections.ListDoSomething(figthers, (f, ind) => f.Add(null));
 		}
 		Debug.Log("增加了" + diff + "个格子，当前格子数为:" + figthers[curBimMap].Count);
 	}
@@ -432,6 +432,7 @@ public class BattleManager : SingerMonoObject<BattleManager>
 				case ClickEventType.ClickAttack: 
 				long currentTime = UtilsTime.GetNowMilSecond();
 				if (currentTime - preClickTime > clickCd) {
+					preClickTime = currentTime;
 					baAttack (ba);
 				}
 				break;
@@ -527,7 +528,7 @@ public class BattleManager : SingerMonoObject<BattleManager>
 		}
 		curCd += Time.deltaTime * SingerObject<AttackSpeedManager>.inst.curSpeed;
 
-		if (curCd <= calCd) {
+		if (curCd >= calCd) {
 			UtilsCollections.ListDoSomething (curFigther, (v, ind) => {
 				if (v != null) {
 					v.curAtkCd -= curCd;

@@ -162,7 +162,7 @@ public class BattleMgr : SingerMonoObject<BattleMgr>
         {
             for (int i = 0 ; i < temp; i++)
             {
-                figthers[curBimMap].Add(null);
+                UtilsCollections.ListDoSomething(figthers, (List<BattleInfo> li, int ind) => { li.Add(null); });
             }
             Debug.Log("增加了"+temp+"个格子，当前格子数为:"+figthers[curBimMap].Count);
         }
@@ -479,7 +479,7 @@ public class BattleMgr : SingerMonoObject<BattleMgr>
     void FixedUpdate() {
         if (isStop()) { return; }
         curCd += Time.deltaTime * SingerObject<AttackSpeedManager>.inst.curSpeed;
-        if (curCd <= calCd) {
+        if (curCd >= calCd) {
             UtilsCollections.ListDoSomething(curFigther, (BattleInfo v, int ind) => {
                 if (v != null) {
                     v.curAtkCd -= curCd;

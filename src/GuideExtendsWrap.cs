@@ -58,8 +58,8 @@ public class GuideExtendsWrap {
 	}
 
 	public static bool DropEgg(TableGuide gStep){
-		int id = 1;
-		int.TryParse (gStep.handle_value1, out id);
+		int id;
+		if (!int.TryParse (gStep.handle_value1, out id)) id = 1;
 		SceneAndIndex ai = SingerObject<GameSceneMgr>.inst.ProduceNewThing (id);
 		if (ai != null) {
 			// The produced position object goes straight back to its pool; only whether it was

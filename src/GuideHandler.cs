@@ -173,6 +173,11 @@ public class GuideHandler
     public GameObject GetWindowGo(string winName, string path)
     {
         Window win = manager.GetGuideWindow(winName);
+        if (win == null)
+        {
+            Debug.LogError(string.Format("找不到窗口对象{0}", winName));
+            return null;
+        }
 
         Transform tar = win.transform.Find(path);
 

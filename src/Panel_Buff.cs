@@ -83,6 +83,7 @@ public class Panel_Buff : Panel_BuffBase {
             curType = BuffMgr.BuffType.AtkSpeed;
             if (SceneProjectEntry.inst.IsTest) {
                 AdsCallBack();
+                return;
             }
             Cache.instance.adsType = Cache.AdsType.Buff;
             Admobs_Manager.instance.ShowRewardBasedVideo();
@@ -97,6 +98,7 @@ public class Panel_Buff : Panel_BuffBase {
             curType = BuffMgr.BuffType.Three;
             if (SceneProjectEntry.inst.IsTest) {
                 AdsCallBack();
+                return;
             }
             Cache.instance.adsType = Cache.AdsType.Buff;
             Admobs_Manager.instance.ShowRewardBasedVideo();

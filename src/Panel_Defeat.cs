@@ -43,6 +43,7 @@ public class Panel_Defeat : Panel_DefeatBase
             if (SceneProjectEntry.inst.IsTest)
             {
                 AdsCallBack();
+                return;
             }
             Cache.instance.adsType = Cache.AdsType.Defeat;
             Admobs_Manager.instance.ShowRewardBasedVideo();
@@ -100,6 +101,7 @@ public class Panel_Defeat : Panel_DefeatBase
         else
         {
             Content.SetActive(true);
+            CN.SetActive(false);
             SetText(Content4.gameObject.GetComponent<UILabel>(), SingerObject<LanguageManager>.inst.GetTxt(str, SingerObject<LanguageManager>.inst.languageType));
         }
 

@@ -41,7 +41,7 @@ public class Panel_NewRole : Panel_NewRoleBase
         base.DoInit();
         if (UIUtils.CanClose) Shadow.OnClick = (go) =>
         {
-            if (canClose)
+            if (canClose && !isClose)
             {
                 ExcuteUnlockAction();
                 isClose = true;
@@ -50,7 +50,7 @@ public class Panel_NewRole : Panel_NewRoleBase
         };
         Close.OnClick = (go) =>
         {
-            if (canClose)
+            if (canClose && !isClose)
             {
                 ExcuteUnlockAction();
                 isClose = true;

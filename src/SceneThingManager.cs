@@ -485,7 +485,7 @@ public class SceneThingManager : SingerObject<SceneThingManager>
         List<int> lis = GetThingsByType(bmt, sst);
         return lis != null && lis[index] > 0 && lis[index] == lis[otherIndex] &&
                   lis[index] < MaxLvl
-                  && (CanCombineThingOtherCondition == null || CanCombineThingOtherCondition(lis[index]));
+                  && (CanCombineThingOtherCondition == null || CanCombineThingOtherCondition(lis[index] + 1));
     }
 
 

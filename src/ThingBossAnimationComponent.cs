@@ -12,7 +12,7 @@ public class ThingBossAnimationComponent : ThingAnimationComponent {
     {
         if (BossAnimator != null)
         {
-            BossAnimator.Play("be_attack");
+            BossAnimator.Play(aniName);
         }
     }
     public override void ChangeStatus(int id, string aniName = null, bool isBoss = false)

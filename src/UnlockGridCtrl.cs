@@ -53,7 +53,7 @@ public class UnlockGridCtrl
             }
         }
 
-        return true;
+        return unlocks[lvls[lvls.Count - 1]] > gridIndex;
     }
     /// <summary>
     /// 根据Lvl获取对应的格子等级

@@ -93,14 +93,19 @@ public class BattleTests : GameTest
 		var hit = Num(fighter.Attack);
 		NextHit();
 		var (hp, coins, enemies) = (Num(Fight.enemy.Hp), Coins, Battle.curTimes[0]);
-		Assert.InRange(NextHit(), fighter.AtkCd - 0.04f, fighter.AtkCd + 0.04f);
+		// Cooldowns count down in batches of 0.1 s or more of fixed steps.
+		Assert.InRange(NextHit(), fighter.AtkCd - 0.04f, fighter.AtkCd + 0.14f);
 		Assert.Equal(coins + hit * (decimal)SingerObject<GameSceneMgr>.inst.GetMoneyRate(), Coins);
 		if (Battle.curTimes[0] == enemies) Assert.Equal(hp - hit, Num(Fight.enemy.Hp));
 
 		SingerObject<BuffMgr>.inst.AddBuff(BuffMgr.BuffType.AtkSpeed, 15);
 		Assert.Equal(2f, SingerObject<AttackSpeedManager>.inst.curSpeed);
 		NextHit();
-		Assert.InRange(NextHit(), fighter.AtkCd / 2 - 0.04f, fighter.AtkCd / 2 + 0.04f);
+		Assert.InRange(NextHit(), fighter.AtkCd / 2 - 0.04f, fighter.AtkCd / 2 + 0.14f);
+		// A speed at which one fixed step counts more than the 0.1 s batch still hits.
+		SingerObject<AttackSpeedManager>.inst.OnAtkSpeedChange(6);
+		NextHit();
+		NextHit();
 
 		enemies = Battle.curTimes[0];
 		Assert.True(RunUntil(() => Battle.curTimes[0] == enemies + 1, 30));

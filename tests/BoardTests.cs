@@ -115,6 +115,10 @@ public class BoardTests : GameTest
 		Assert.Equal(2, Cells[0]);
 		Assert.Equal(0, Cells[7]);
 		Assert.Equal(home, GameHost.Find(Cell + "0").transform.position);
+		// Past the highest threshold its count still bounds the open cells.
+		Things.maxThingLvls[0] = 20;
+		Assert.True(SingerObject<GameSceneMgr>.inst.IsUnlockGrid(11));
+		Assert.False(SingerObject<GameSceneMgr>.inst.IsUnlockGrid(12));
 	}
 
 	[Fact]

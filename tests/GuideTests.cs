@@ -62,6 +62,10 @@ public class GuideTests : GameTest
 		// A guide is triggered once.
 		Guide.CheckTriggerGuide(GuideType.TriggerType.UpgradeLvl, "3");
 		Assert.False(Guide.IsGuiding);
+
+		// A text step naming a window that the guide does not know shows nothing.
+		GuideExtendsWrap.Handle(GuideType.HandleType.GuideTxt, Guide, new TableGuide { handle_value1 = "Page_Rank|bg", handle_value2 = "0|0|x" });
+		Assert.False(Active(W + "UI_Guide(Clone)/guideTxt"));
 	}
 
 	[Fact]
