@@ -42,7 +42,7 @@ public class ItemMgr:SingerObject<ItemMgr>
 		UtilsCollections.DicDoSomething<int,ItemInfo> (
 			items,
 			(int k,ItemInfo v)=>{
-				if(k<=intType)
+				if(k<=intType && k>intType-10000)
 					list.Add(k);
 			}
 		);
@@ -94,15 +94,14 @@ public class ItemMgr:SingerObject<ItemMgr>
 	
 		if (itemCounts.ContainsKey (id)) {
 			itemCounts [id] += count;
-
-			UtilsEvent.Excute(OnItemCountChange,id,count);
-			SingerObject<EventDispatcher>.inst.DispatchEvent(
-				AppconstEventKey.OnItemCountChange,
-				new int[]{id,count}
-			);
-
 		} else
 			itemCounts [id] = count;
+
+		UtilsEvent.Excute(OnItemCountChange,id,count);
+		SingerObject<EventDispatcher>.inst.DispatchEvent(
+			AppconstEventKey.OnItemCountChange,
+			new int[]{id,count}
+		);
 
 	}
 

@@ -244,7 +244,7 @@ public class OffLineMoneyMgr : SingerObject<OffLineMoneyMgr>
                 }
                 else
                 {
-                    offLineSecond[k] = 2 * curSec - offLineTimeUnit[k].offLineTime - offLineTimeUnit[k].startCalTime;
+                    offLineSecond[k] = offLineTimeUnit[k].startCalTime - offLineTimeUnit[k].offLineTime;
                 }
             }
             else

@@ -188,7 +188,7 @@ public class Panel_Diamonds : Panel_DiamondsBase
 		
 		long.TryParse(default1, out save_long);	
 		
-		if(save_long>0 )
+		if(save_long>0 && (System.DateTime.Now.Ticks - save_long) / 10000000f < MaxCD)
 		{			
 			var diftick = System.DateTime.Now.Ticks - save_long;
 			
@@ -206,7 +206,7 @@ public class Panel_Diamonds : Panel_DiamondsBase
 		else
 		{
 			isTimer =false;
-			SetText(cutDownLabel,"24:00:00");
+			SetText(cutDownLabel,"06:00:00");
 			free_in.SetActive(false);
 			cutDownLabel.gameObject.SetActive(false);
 			free.SetActive(true);
@@ -246,7 +246,10 @@ public class Panel_Diamonds : Panel_DiamondsBase
 
 			isTimer = false;
 
-			SetText(cutDownLabel, "24:00:00");
+			SetText(cutDownLabel, "06:00:00");
+			free_in.SetActive(false);
+			cutDownLabel.gameObject.SetActive(false);
+			free.SetActive(true);
 
 		}
 	}

@@ -32,12 +32,14 @@ public class Panel_Offline : Panel_OfflineBase
         if(UIUtils.CanClose)
         Shadow.OnClick = (go) =>
         {
+            if (isClose) return;
             OffLineMoneyMgr.inst.TakeOffLineMoneyKown(_money, 1);
             isClose = true;
             UIUtils.CloseWindows(Ts, this, Shadow2);
         };
         Close.OnClick = (go) =>
         {
+            if (isClose) return;
             OffLineMoneyMgr.inst.TakeOffLineMoneyKown(_money, 1);
             isClose = true;
             UIUtils.CloseWindows(Ts, this, Shadow2);
@@ -55,6 +57,7 @@ public class Panel_Offline : Panel_OfflineBase
         };
         Diamond.OnClick = (go) =>
         {
+            if (isClose) return;
             if (SLongMoneyMgr.inst.IsEnoughMoney(TableDiamondsExpendList.inst.list[0].dimands_OfflineEarnings.ToString(), SLongMoneyMgr.MoneyType.Diamond))
             {
                 SLongMoneyMgr.inst.UseMoney(TableDiamondsExpendList.inst.list[0].dimands_OfflineEarnings.ToString(), SLongMoneyMgr.MoneyType.Diamond);

@@ -47,9 +47,9 @@ public class PuseMgr : MonoBehaviour
         if (paused)
         {
             Debug.Log("进了后台");
-            int mpSpeed = int.Parse(SingerObject<GetMoneyMgr>.inst.GetAllTimeProMoneyPerSecond());
+            string mpSpeed = SingerObject<GetMoneyMgr>.inst.GetAllTimeProMoneyPerSecond();
             int sec = 3600 * 6;
-            number = (mpSpeed * sec).ToString();
+            number = SLongNumberCalculator.multiply(mpSpeed, sec);
             number = SingerObject<SLongUnitTransform>.inst.Transform(number);
             NotificationMessage(getPuse, DateTime.Now.AddSeconds(sec), true);
         }

@@ -70,7 +70,7 @@ public class SLongUnitTransform : SingerObject<SLongUnitTransform>
             int offsetRes;
             if (index >= units.Count)
             {
-                offsetRes = (index - units.Count - 1) * 3;
+                offsetRes = offset + 1 - (units.Count - 1) * 3;
                 index = units.Count - 1;
             }
             else
@@ -131,7 +131,7 @@ public class SLongUnitTransform : SingerObject<SLongUnitTransform>
         if (offset > 0)
             realNum = realNum.Insert(1, dot);
 
-        float.TryParse(realNum, out resNum);
+        float.TryParse(realNum, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out resNum);
         return Mathf.Log10(resNum) + offset;
     }
 
@@ -156,7 +156,7 @@ public class SLongUnitTransform : SingerObject<SLongUnitTransform>
             int offsetRes;
             if (index >= units.Count)
             {
-                offsetRes = (index - units.Count - 1) * 3;
+                offsetRes = offset + 1 - (units.Count - 1) * 3;
                 index = units.Count - 1;
             }
             else

@@ -99,7 +99,7 @@ public class MoneyTests : GameTest
 		Assert.False(Active(W + "Page_Offline(Clone)/GameObject/BG/Close"));
 		Run("wait 2");
 		string coins = Coins;
-		Run("tap " + W + "Page_Offline(Clone)/GameObject/BG/Close");
+		Run("tap " + W + "Page_Offline(Clone)/GameObject/BG/Close", "tap " + W + "Page_Offline(Clone)/GameObject/BG/Close");
 		Assert.Equal(Sum(coins, earned), Coins);
 		Run("wait 1");
 		Assert.False(Showing("Panel_Offline"));
@@ -293,6 +293,14 @@ public class MoneyTests : GameTest
 		Run("wait 0.5");
 		Assert.False(Showing("UI_Purchase_Loading"));
 		Assert.Equal(diamonds, Diamonds);
+
+		// A cooldown that ran out while the game was closed shows the free video again.
+		Run("quit");
+		Launch();
+		PlayerPrefs.SetString("_videoAds2DiamondTimes", System.DateTime.Now.AddHours(-7).Ticks.ToString());
+		Run("tap " + G + "topPanel/top/money2", "wait 1");
+		Assert.True(Active(D + "Shop0/btn/free"));
+		Assert.False(Active(D + "Shop0/btn/free_in"));
 	}
 
 	[Fact]
@@ -371,6 +379,27 @@ public class MoneyTests : GameTest
 		coins = Coins;
 		Run("pause", "resume");
 		Assert.InRange(Num(Coins) - Num(coins), 0, 2 * Num(perSecond));
+
+		Run("pause");
+		SingerObject<OffLineMoneyMgr>.inst.offLineTimeUnit[0].startCalTime -= 100;
+		Run("quit");
+		coins = Coins;
+		Launch();
+		Assert.InRange(Num(Coins) - Num(coins), 100 * Num(perSecond), 110 * Num(perSecond));
+	}
+
+	[Fact]
+	public void ItemGainsAreAnnouncedAndItemsAreListedByKind()
+	{
+		Launch();
+		ItemMgr items = SingerObject<ItemMgr>.inst;
+		var gains = new System.Collections.Generic.List<int>();
+		items.OnItemCountChange = (id, count) => gains.Add(count);
+		items.AddItem(10001, 2);
+		items.AddItem(10001, 3);
+		Assert.Equal(5, items.GetItemCount(10001));
+		Assert.Equal(new[] { 2, 3 }, gains);
+		Assert.Equal(new[] { 20001 }, items.GetItemIdsByType(ItemMgr.ItemType.Money));
 	}
 
 	[Fact]

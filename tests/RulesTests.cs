@@ -19,6 +19,10 @@ public class RulesTests : GameTest
 		Assert.Equal("1,234K", t.Transform("1234567"));
 		Assert.Equal("123,456K", t.Transform("123456789"));
 		Assert.Equal(4.09, t.GetLog10("12345"), 2);
+		var culture = System.Globalization.CultureInfo.CurrentCulture;
+		System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+		try { Assert.Equal(4.09, t.GetLog10("12345"), 2); }
+		finally { System.Globalization.CultureInfo.CurrentCulture = culture; }
 	}
 
 	[Fact]
