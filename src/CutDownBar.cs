@@ -28,7 +28,7 @@ public class CutDownBar : CutDown
         }
         if (txt != null)
         {
-            var showSec = isFirst ? (int)curSecond : (int)curSecond + 1;
+            var showSec = isFirst ? (int)curSecond : (int)System.Math.Ceiling(curSecond);
             switch (cutDownType)
             {
                 case CutDownType.HHMMSS:

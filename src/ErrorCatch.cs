@@ -30,7 +30,7 @@ public class ErrorCatch : SingerMonoObject<ErrorCatch> {
         {
             if (ltype == LogType.Exception || ltype == LogType.Error)
             {
-                str += condition + "\n" + stackTrace;
+                lock (this) str += condition + "\n" + stackTrace;
             }
         };
     }
@@ -39,8 +39,11 @@ public class ErrorCatch : SingerMonoObject<ErrorCatch> {
     {
         if (!string.IsNullOrEmpty(str))
         {
-            File.AppendAllText(path, str);
-            str = string.Empty;
+            lock (this)
+            {
+                File.AppendAllText(path, str);
+                str = string.Empty;
+            }
             PlayerPrefs.SetString("Error_cache", string.Empty);
         }
     }

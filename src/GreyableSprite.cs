@@ -1,10 +1,10 @@
 /*
  * Lets a sprite be drawn in grey by swapping its material for one that uses the Unlit/Grey UI
  * shader on the atlas texture. All sprites on the same atlas share one grey material through a
- * static dictionary that counts its users. Each sprite adds itself in Awake and removes itself in
- * OnDestroy, and the last one out destroys the material. A change to isGrey takes effect the next
- * time material is read, which re-registers the sprite so the panel rebuilds with the new
- * material.
+ * static dictionary that counts its users. Each sprite adds itself in Awake (or, when its atlas is
+ * set later, at the first read of material) and removes itself in OnDestroy, and the last one out
+ * destroys the material. A change to isGrey takes effect the next time material is read, which
+ * re-registers the sprite so the panel rebuilds with the new material.
  */
 using UnityEngine;
 using System.Collections.Generic;
@@ -48,8 +48,9 @@ public  class GreyableSprite : UISprite
 
     private void Initialize()
     {
-        // Initialize reads the atlas straight away, so the atlas must already be set when Awake
-        // runs.
+        // Without an atlas yet, the first read of material after one is set initializes.
+        if (this.atlas == null)
+            return;
         normalMat = this.atlas.spriteMaterial;
         if ( grayAtlas.ContainsKey(this.atlas ))
         {
@@ -69,6 +70,8 @@ public  class GreyableSprite : UISprite
     {
         get
         {
+            if (greyMat == null)
+                Initialize();
             UpdatePanel();
             if (isGrey)
                 return greyMat;
@@ -91,6 +94,8 @@ public  class GreyableSprite : UISprite
     }
     private void OnDestroy()
     {
+        if (greyMat == null)
+            return;
         if (grayAtlas.ContainsKey( this.atlas ))
         {
             grayAtlas[this.atlas].count-- ;

@@ -169,7 +169,8 @@ public class ListView:MonoBehaviour
 		if (itemSources == null) {
 			itemSources = gameObject.GetComponentInChildren<ListItem>(true);
 		}
-		itemSources.gameObject.SetActive (false);
+		if (itemSources != null)
+			itemSources.gameObject.SetActive (false);
 		
 		if (grid != null) {
 			

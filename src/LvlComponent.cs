@@ -68,7 +68,7 @@ public class LvlComponent:MonoBehaviour
 
 		listUnit.transform.localPosition = tfBar.localPosition + startEndSpace;
 		
-		end.localPosition = tfBar.localPosition + new Vector3 (barWid.width+wid.x,0,0);
+		end.localPosition = tfBar.localPosition + new Vector3 ((barWid != null ? barWid.width : 0)+wid.x,0,0);
 		
 		curIndex = _curIndex;
 		

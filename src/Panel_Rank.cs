@@ -148,6 +148,7 @@ public class Panel_Rank : Panel_RankBase
                     catch (System.Exception)
                     {
                         Debug.LogError("头像加载失败");
+                        yield break;
                     }
                    
                     yield return www.SendWebRequest();
@@ -157,6 +158,7 @@ public class Panel_Rank : Panel_RankBase
                         
                         SingerObject<PictureCache>.inst.Add(_url , www.downloadHandler.data);
                     }
+                    www.Dispose();
                 }
                 else
                 {
@@ -186,6 +188,7 @@ public class Panel_Rank : Panel_RankBase
                     catch (System.Exception)
                     {
                         Debug.LogError("头像加载失败");
+                        yield break;
                     }
 
                     yield return www.SendWebRequest();
@@ -194,6 +197,7 @@ public class Panel_Rank : Panel_RankBase
                         texture.LoadImage(www.downloadHandler.data);
                         SingerObject<PictureCache>.inst.Add(_url , www.downloadHandler.data);
                     }
+                    www.Dispose();
                 }
                 else
                 {

@@ -31,7 +31,7 @@ public class PictureCache : SingerObject<PictureCache>
     {
         string value = StringExtention.Replace(_key);
         IsDateChange = true;
-        _pirctures.Add(_key, value);
+        _pirctures[_key] = value;
         if (!File.Exists(CacheName + "/" + value + ".byte"))
         {
             FileStream fs = File.Create(CacheName + "/" + value + ".byte");

@@ -38,7 +38,11 @@ public class ResourcesMgr : SingerObject<ResourcesMgr>
         Debug.LogWarning("ab路径：" + string.Format("{0}/resources/{1}", Application.persistentDataPath, path));
         var ab = AssetBundle.LoadFromFile(string.Format("{0}/resources/{1}", Application.persistentDataPath, path));
         if (ab != null)
-            return ab.LoadAsset<T>(Path.GetFileName(path));
+        {
+            var asset = ab.LoadAsset<T>(Path.GetFileName(path));
+            ab.Unload(false);
+            return asset;
+        }
         return null;
     }
 }

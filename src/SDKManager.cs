@@ -172,6 +172,7 @@ public class SDKManager : MonoBehaviour
         catch (Exception e)
         {
             showAsToast("暂无视频广告");
+            VideoFailourCallBack(e.Message);
         }
     }
 

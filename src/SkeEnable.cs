@@ -18,7 +18,7 @@ public class SkeEnable : MonoBehaviour
         mSkeletonAnimation = GetComponent<SkeletonAnimation>();
         mSkeletonAnimation.Initialize(true);
         spineAnimationState = mSkeletonAnimation.state;
-        spineAnimationState.End += onSkeFinish;
+        spineAnimationState.Complete += onSkeFinish;
     }
     public void onSkeFinish(Spine.TrackEntry num) {
         Debug.Log("动画播放完");

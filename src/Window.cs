@@ -130,7 +130,7 @@ public class Window : MonoBehaviour
         panels.Sort((a, b) =>
         {
             if (a == null || b == null)
-                return -1;
+                return (b == null ? 1 : 0) - (a == null ? 1 : 0);
             if (a.depth > b.depth)
                 return 1;
             else if (a.depth == b.depth)

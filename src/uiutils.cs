@@ -31,6 +31,7 @@ public class UIUtils
             else
             {
                 action();
+                UtilsNGUI.SetTweenFinishNull(Tw);
             }
         }
         else 
@@ -56,6 +57,7 @@ public class UIUtils
             else
             {
                 action();
+                UtilsNGUI.SetTweenFinishNull(Tw);
             }
         }
         else

@@ -150,6 +150,16 @@ public class ExamplesTests : GameTest
 		Assert.Equal("Unlit/Grey UI", sp.material.shader.name);
 		sp.isGrey = false;
 		Assert.Same(sp.atlas.spriteMaterial, sp.material);
+		var log = new StringWriter();
+		Debug.output = log;
+		var late = new GameObject("late").AddComponent<GreyableSprite>();
+		UnityEngine.Object.Destroy(new GameObject("none").AddComponent<GreyableSprite>().gameObject);
+		late.atlas = sp.atlas;
+		late.isGrey = sp.isGrey = true;
+		Assert.Same(sp.material, late.material);
+		Player.Frame();
+		Assert.DoesNotContain("[Exception]", log.ToString());
+		Debug.output = null;
 
 		new GameObject("scene").AddComponent<Scene_Scripts>();
 		var gui = Run("wait 3", "show");

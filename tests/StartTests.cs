@@ -73,4 +73,25 @@ public class StartTests : GameTest
 		Run("wait 1");
 		Assert.True(Player.quitRequested);
 	}
+
+	[Fact]
+	public void AWindowReopenedWithItsActionAtOnceStaysOpen()
+	{
+		Launch();
+		int closed = 0, opened = 0;
+		var money = UI_GetMoney.inst;
+		var buff = Panel_Buff.inst;
+		money.SetDataAndShow("0", SLongMoneyMgr.MoneyType.Money1);
+		buff.Show();
+		Run("wait 1");
+		UIUtils.CloseWindows(money.Ts, money, money.Shadow2, () => closed++);
+		UIUtils.OpenWindows(money.Ts, money, money.Shadow2, () => opened++, false);
+		UIUtils.CloseWindows(buff.Tp, buff, buff.Shadow2, () => closed++);
+		UIUtils.OpenWindows(buff.Tp, buff, buff.Shadow2, () => opened++, false);
+		Run("wait 1");
+		Assert.True(money.isShowing);
+		Assert.True(buff.isShowing);
+		Assert.Equal(0, closed);
+		Assert.Equal(2, opened);
+	}
 }

@@ -27,6 +27,7 @@ namespace UnityEngine.Networking
 			error = Fetch(url, out downloadHandler.data);
 			return new UnityWebRequestAsyncOperation();
 		}
+		public void Dispose() { }
 
 		// Reads a file:// address; any other gives an error message.
 		internal static string Fetch(string url, out byte[] data)

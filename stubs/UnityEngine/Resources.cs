@@ -134,6 +134,7 @@ namespace UnityEngine
 	{
 		public static AssetBundle LoadFromFile(string path) => null;
 		public T LoadAsset<T>(string name) where T : Object => null;
+		public void Unload(bool unloadAllLoadedObjects) { }
 	}
 
 	public partial class TextAsset : Object
