@@ -56,6 +56,7 @@ public class Panel_Fixed : Panel_FixedBase
 		};
 		
 		Diamond.OnClick = go=>{
+			if(isClose) return;
 			if(SingerObject<SLongMoneyMgr>.inst.IsEnoughMoney(TableDiamondsExpendList.inst.list[0].diamonds_Spree.ToString(), SLongMoneyMgr.MoneyType.Diamond))
 			{
 				SingerObject<SLongMoneyMgr>.inst.UseMoney(TableDiamondsExpendList.inst.list[0].diamonds_Spree.ToString(), SLongMoneyMgr.MoneyType.Diamond);

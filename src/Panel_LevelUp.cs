@@ -43,6 +43,7 @@ public class Panel_LevelUp : Panel_LevelUpBase
         {
             Shadow.OnClick = (go) =>
             {
+                if (isClose) return;
                 callback.Invoke(_curLvl, _mapId, _sceneId, _index);
                 isClose = true;
                 UIUtils.CloseWindows(Ts, this, Shadow2);
@@ -51,6 +52,7 @@ public class Panel_LevelUp : Panel_LevelUpBase
 
         Close.OnClick = (go) =>
         {
+            if (isClose) return;
             callback.Invoke(_curLvl, _mapId, _sceneId, _index);
             isClose = true;
             UIUtils.CloseWindows(Ts, this, Shadow2);
@@ -71,6 +73,7 @@ public class Panel_LevelUp : Panel_LevelUpBase
 
         Diamond.OnClick = (go) =>
         {
+            if (isClose) return;
             if (SingerObject<SLongMoneyMgr>.inst.IsEnoughMoney(TableDiamondsExpendList.inst.list[0].diamonds_ShopFreeUpgrade.ToString(), SLongMoneyMgr.MoneyType.Diamond) == true)
             {
                 SingerObject<SLongMoneyMgr>.inst.UseMoney(TableDiamondsExpendList.inst.list[0].diamonds_ShopFreeUpgrade.ToString(), SLongMoneyMgr.MoneyType.Diamond);

@@ -72,6 +72,15 @@ public class BoardTests : GameTest
 		}
 		Assert.Contains("Panel_LevelUp", Windows);
 		Assert.Equal("2", Label(W + "Page_LevelUp(Clone)/GameObject/roleUp/Sprite/roleUpLevel"));
+		// From the shop the offer's close gives the bought unit, once however often it is tapped.
+		const string Close = W + "Page_LevelUp(Clone)/GameObject/BG/Close";
+		Run("tap " + Close, "wait 1");
+		SceneProjectEntry.gameSetting.P_adsUpgrade = 1;
+		Run("tap " + QuickBuy, "wait 0.5");
+		Assert.Contains("Panel_LevelUp", Windows);
+		int bought = Cells.FindAll(c => c < -1000).Count;
+		Run("tap " + Close, "tap " + Close, "wait 0.5");
+		Assert.Equal(bought + 1, Cells.FindAll(c => c < -1000).Count);
 	}
 
 	[Fact]
