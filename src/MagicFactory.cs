@@ -24,7 +24,7 @@ public class MagicFactory : SingerObject<MagicFactory>
         return MsgicEffect[index];
     }
     private void createEffect(int num){
-        GameObject effect = (GameObject)MonoBehaviour.Instantiate(SingerObject<ResourcesMgr>.inst.Load<GameObject>("effect/0", false));
+        GameObject effect = MonoBehaviour.Instantiate(SingerObject<ResourcesMgr>.inst.Load<GameObject>("effect/0", false));
         effect.SetActive(false);
         MsgicEffect[num] = effect;
     }
