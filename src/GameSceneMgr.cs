@@ -294,7 +294,7 @@ public class GameSceneMgr : SingerObject<GameSceneMgr>
                     SceneAndIndex add_obj = default(SceneAndIndex);
                     if (IsUnlockFunction(LevelUnlockMgr.UnlockFunction.RareBox) && add_p < rare_p && rareCd + rareSpace < UtilsTime.GetNowSecond())
                     {
-                        add_obj = SingerObject<SceneThingManager>.inst.ProduceNewThing(bmt, -100000, false, false, false);
+                        add_obj = SingerObject<SceneThingManager>.inst.ProduceNewThing(bmt, SceneThingManager.rareIdOffset, false, false, false);
                         rareCd = UtilsTime.GetNowSecond();
                     }
                     else if (SingerObject<SceneThingManager>.inst.GetBigMapMaxLvl(bmt) > 1 && add_p < SceneProjectEntry.gameSetting.P_freeRoleInc1)

@@ -1458,7 +1458,7 @@ public class GameWindow : GameWindowBase
 
             if (!SceneProjectEntry.inst.IsGuiding)
             {
-                if(UtilsCollections.GetByIndex(SingerObject<SceneThingManager>.inst.GetThingsByType(bmt,sst),ind) != -100000)
+                if(UtilsCollections.GetByIndex(SingerObject<SceneThingManager>.inst.GetThingsByType(bmt,sst),ind) != SceneThingManager.rareIdOffset)
                     autoOpenCtrl.AddEgg(bmt, sst, ind);
             }
             

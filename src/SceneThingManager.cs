@@ -446,7 +446,7 @@ public class SceneThingManager : SingerObject<SceneThingManager>
         else if (egg < 0)
         {
             lis[ind] = -egg;
-            if (egg < -1000)
+            if (egg < -buyIdOffset)
             {
                 isClick = false;
                 lis[ind] -= buyIdOffset;

@@ -99,7 +99,7 @@ public class ThingAnimationComponent : MonoBehaviour {
             return;
         }
 
-        if (id == -100000)
+        if (id == SceneThingManager.rareIdOffset)
         {
             id = -3;
         }
@@ -275,7 +275,7 @@ public class ThingAnimationComponent : MonoBehaviour {
             return;
         }
 
-        if (id == -100000)
+        if (id == SceneThingManager.rareIdOffset)
         {
             id = -3;
         }

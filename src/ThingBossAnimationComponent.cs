@@ -35,7 +35,7 @@ public class ThingBossAnimationComponent : ThingAnimationComponent {
             return;
         }
 
-        if (id == -100000)
+        if (id == SceneThingManager.rareIdOffset)
         {
             id = -3;
         }
