@@ -152,19 +152,19 @@ public class BattleMgr : SingerMonoObject<BattleMgr>
     /// </summary>
     public void FreshFigthers()
     {
-        int temp = unlockBattleCtrl.GetLockCount() - battlePosCount;
+        int diff = unlockBattleCtrl.GetLockCount() - battlePosCount;
         battlePosCount = unlockBattleCtrl.GetLockCount();
-        if (temp <= 0)
+        if (diff <= 0)
         {
             return;
         }
         else
         {
-            for (int i = 0 ; i < temp; i++)
+            for (int i = 0 ; i < diff; i++)
             {
                 UtilsCollections.ListDoSomething(figthers, (List<BattleInfo> li, int ind) => { li.Add(null); });
             }
-            Debug.Log("增加了"+temp+"个格子，当前格子数为:"+figthers[curBimMap].Count);
+            Debug.Log("增加了"+diff+"个格子，当前格子数为:"+figthers[curBimMap].Count);
         }
     }
     public void VipFreshFigthers() {

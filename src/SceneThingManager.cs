@@ -887,8 +887,8 @@ public class SceneThingManager : SingerObject<SceneThingManager>
         UtilsTableData.SaveDatas(Application.productName + SaveDataMaxThingLvlKey, maxThingLvls);
         UtilsTableData.SaveDatas(Application.productName + SaveDataThingCDLvlKey, newThingCdLvls);
 
-        int gridcount = 1;
-        for (int bigMapIndex = 0; bigMapIndex < gridcount; bigMapIndex++)
+        int bigMapMaxCount = 1;
+        for (int bigMapIndex = 0; bigMapIndex < bigMapMaxCount; bigMapIndex++)
         {
             BigMapType bmt = (BigMapType)bigMapIndex;
             for (int smallIndex = 0; smallIndex < 1; smallIndex++)
