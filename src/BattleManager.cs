@@ -580,14 +580,14 @@ public class BattleManager : SingerMonoObject<BattleManager>
 		}
 	}
 
-	public static void CloneActor(BattleInfo a,BattleInfo cloner){
-		a.Attack = cloner.Attack;
-		a.AtkCd = cloner.AtkCd;
-		a.Hp = cloner.MaxHp;
-		a.MaxHp = cloner.MaxHp;
-		a.name = cloner.name;
-		a.Def = cloner.Def;
-		a.id = cloner.id;
+	public static void CloneActor(BattleInfo target,BattleInfo source){
+		target.Attack = source.Attack;
+		target.AtkCd = source.AtkCd;
+		target.Hp = source.MaxHp;
+		target.MaxHp = source.MaxHp;
+		target.name = source.name;
+		target.Def = source.Def;
+		target.id = source.id;
 	}
 
     #region 存储

@@ -534,16 +534,16 @@ public class BattleMgr : SingerMonoObject<BattleMgr>
     /// <summary>
     /// 「用着」
     /// </summary>
-    /// <param name="a"></param>
-    /// <param name="cloner"></param>
-    public static void CloneActor(BattleInfo a, BattleInfo cloner) {
-        a.Attack = cloner.Attack;
-        a.AtkCd = cloner.AtkCd;
-        a.Hp = cloner.MaxHp;
-        a.MaxHp = cloner.MaxHp;
-        a.name = cloner.name;
-        a.Def = cloner.Def;
-        a.id = cloner.id;
+    /// <param name="target"></param>
+    /// <param name="source"></param>
+    public static void CloneActor(BattleInfo target, BattleInfo source) {
+        target.Attack = source.Attack;
+        target.AtkCd = source.AtkCd;
+        target.Hp = source.MaxHp;
+        target.MaxHp = source.MaxHp;
+        target.name = source.name;
+        target.Def = source.Def;
+        target.id = source.id;
     }
     public void Save() {
         UtilsTableData.SaveDatas(BATTLE_TIMES, curTimes);
