@@ -43,11 +43,11 @@ public class BuffMgr : SingerObject<BuffMgr>
 
         isInit = true;
         cds = new List<BuffCutDown>();
-        int _buffType = (int)BuffType.Max;
+        int buffTypeCount = (int)BuffType.Max;
         var _bts = UtilsTableData.GetIntLongDatasFromCache(SAVE_KEY);
         GameObject go = new GameObject("BuffManager");
         UnityEngine.Object.DontDestroyOnLoad(go);
-        for (int i = 0; i < _buffType; i++)
+        for (int i = 0; i < buffTypeCount; i++)
         {
             BuffCutDown cd = go.AddComponent<BuffCutDown>();
             cd.game = _game;
@@ -59,7 +59,7 @@ public class BuffMgr : SingerObject<BuffMgr>
         }
 
         //读取上次的buff时间
-        for (int i = 0; i < _buffType; i++)
+        for (int i = 0; i < buffTypeCount; i++)
         {
             if (_bts.ContainsKey(i) && _bts[i] > 0)
             {
@@ -169,9 +169,9 @@ public class BuffMgr : SingerObject<BuffMgr>
             return;
         }
 
-        int _buffType = (int)BuffType.Max;
+        int buffTypeCount = (int)BuffType.Max;
         Dictionary<int, long> bts = new Dictionary<int, long>();
-        for (int i = 0; i < _buffType; i++)
+        for (int i = 0; i < buffTypeCount; i++)
         {
             if (!IsUnSaveBuff(i))
             {
