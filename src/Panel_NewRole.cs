@@ -83,7 +83,7 @@ public class Panel_NewRole : Panel_NewRoleBase
         _iconList.ListDoSomething((icon,ind)=> {
 
             if (icon == null) return;
-            if (icon.UnlockId == 3 || icon.UnlockId == 5)
+            if (icon.UnlockId == (int)LevelUnlockMgr.UnlockFunction.Rank || icon.UnlockId == (int)LevelUnlockMgr.UnlockFunction.LuckSpin)
             {
                 var posi = new Vector3();
                 if (ind == 0)

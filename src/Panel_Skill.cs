@@ -184,7 +184,7 @@ public class Panel_Skill : Panel_SkillBase
 		SetText(it.Find("desc").GetComponent<UILabel>(), SingerObject<LanguageManager>.inst.GetTxt(skill.desc));
 
 		string str = string.Empty;
-		if (id == 3)
+		if (id == (int)SkillMgr.SkillType.Discount)
 			str = "-";
 		else
 			str = "+";
