@@ -12,7 +12,7 @@ public class CombineDialogManager : SingerObject<CombineDialogManager>
 
         UtilsCollections.ListDoSomething(list, (t, ind) =>
         {
-            if (t.type != 0 && t.type != 24 && t.type != 22)
+            if (t.type != (int)TaskManagerDriver.TaskType.LoginDay && t.type != (int)TaskManagerDriver.TaskType.GameTimes && t.type != (int)TaskManagerDriver.TaskType.PassLvl)
             {
                 combineTasks[t.value2] = t;
             }

@@ -295,7 +295,7 @@ public class GameWindow : GameWindowBase
 
     private void FreshLockUI()
     {
-        int imax = 12;
+        int imax = (int)LevelUnlockMgr.UnlockFunction.Max;
         for (int i = 0, ind = 0; i < imax; ind = ++i)
         {
             ShowLockUI((LevelUnlockMgr.UnlockFunction)ind);
@@ -952,7 +952,7 @@ public class GameWindow : GameWindowBase
                             {
                                 Panel_Victory.inst.SetDataAndShow(sp, mon, _ba.lvl);
                             }
-                            SingerObject<TaskManager>.inst.NotifyCheckCanComplete(22,SingerObject<TaskManager>.inst.GetTypeValue(22)+1);
+                            SingerObject<TaskManager>.inst.NotifyCheckCanComplete((int)TaskManagerDriver.TaskType.PassLvl,SingerObject<TaskManager>.inst.GetTypeValue((int)TaskManagerDriver.TaskType.PassLvl)+1);
                             
                         }
                     }, battle));
@@ -1816,7 +1816,7 @@ public class GameWindow : GameWindowBase
     private int getLvlSid(int lvl)
     {
         int sid = lvl % maxScene;
-        return sid == 0 ? 10 : sid;
+        return sid == 0 ? maxScene : sid;
     }
 
     private int minScene = 1, maxScene = 10;
