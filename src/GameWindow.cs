@@ -79,11 +79,11 @@ public class GameWindow : GameWindowBase
         initOpenEgg();
     }
 
-    private string actor = "role_";
+    private string spPrevActor = "role_";
 
     void FreshQbuyBtn()
     {
-        UtilsNGUI.SetSprite(btn_qBuy, actor + SingerObject<QuickBuyMgr>.inst.GetQuickBuyLvl());
+        UtilsNGUI.SetSprite(btn_qBuy, spPrevActor + SingerObject<QuickBuyMgr>.inst.GetQuickBuyLvl());
         UtilsNGUI.SetText(txt_qBuy, SingerObject<SLongUnitTransform>.inst.Transform(SingerObject<QuickBuyMgr>.inst.GetQuickBuyMoney()));
     }
 
@@ -663,10 +663,10 @@ public class GameWindow : GameWindowBase
                 }
                 ResetDragger();
                 
-                string nn = win.GetType().ToString();
+                string winTypeName = win.GetType().ToString();
                 for (int i = 0; i < TableFullScreenList.inst.list.Count; i++)
                 {
-                    if (nn == TableFullScreenList.inst.list[i].panel_Name)
+                    if (winTypeName == TableFullScreenList.inst.list[i].panel_Name)
                     {
                         topPanel.sortingOrder = topDefaultSort;
                         return;
@@ -1857,8 +1857,8 @@ public class GameWindow : GameWindowBase
         int unlockIndex = SingerMonoObject<BattleMgr>.inst.unlockBattleCtrl.GetUnLockIndex();
 
 
-        Transform eagtleGrid = battleGrid.Find("eff_jiesuo");
-            SetOnClick(eagtleGrid.Find("eff_xz_1/Texture_1"), go =>
+        Transform unlockEff = battleGrid.Find("eff_jiesuo");
+            SetOnClick(unlockEff.Find("eff_xz_1/Texture_1"), go =>
             {
                 BattleMoney battle = SingerMonoObject<BattleMgr>.inst.unlockBattleCtrl.GetMoneyValue(unlockIndex);
                 Panel_BattleGridUnlockPanel.inst.Show();
@@ -1887,11 +1887,11 @@ public class GameWindow : GameWindowBase
             });
         if (!unlockIndex.Equals(-1))
         {
-            eagtleGrid.transform.position = battleGrid.Find("pos" + unlockIndex + "/unlock").transform.position;
+            unlockEff.transform.position = battleGrid.Find("pos" + unlockIndex + "/unlock").transform.position;
         }
         else
         {
-            eagtleGrid.gameObject.SetActive(false);
+            unlockEff.gameObject.SetActive(false);
         }
 
     }
