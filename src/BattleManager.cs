@@ -69,7 +69,7 @@ public class BattleManager : SingerMonoObject<BattleManager>
 	GameState game;
 	public UnlockBattleGridCtrl unlockBattleCtrl;
 
-	public int IsFull{
+	public int FirstEmptyPos{
 		get{
 			if(CanChange){
 				return -1;
@@ -323,7 +323,7 @@ public class BattleManager : SingerMonoObject<BattleManager>
 	/// <param name="battleIndex">Battle index.</param>
 	public int GoToBattle(int scene,int ind,int lvl,int battleIndex = -1){
 
-		int index = IsFull;
+		int index = FirstEmptyPos;
 		if(index == -1){
 			return -1;
 		}

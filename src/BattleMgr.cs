@@ -80,7 +80,7 @@ public class BattleMgr : SingerMonoObject<BattleMgr>
     public bool CanChange;         //可以现实
 
     GameState game;
-    public int IsFull {  //战斗场景队伍是否已经满了
+    public int FirstEmptyPos {  //战斗场景队伍是否已经满了
         get {
             if (CanChange == true) { return -1; }
             for (int i = 0; i < curFigther.Count; i++) {
@@ -303,7 +303,7 @@ public class BattleMgr : SingerMonoObject<BattleMgr>
     /// 进入战斗
     /// </summary>
     public int GoToBattle(int scene,int ind,int lvl,int battleIndex = -1) {
-        int pos = IsFull;
+        int pos = FirstEmptyPos;
         if (pos == -1) { return -1; }//人满了
         if (IsInBattle(scene, ind)) { return -1; }//已经存在战斗
         //生成怪物
