@@ -548,7 +548,7 @@ public class SceneThingManager : SingerObject<SceneThingManager>
                 if (OnPosCountChange != null)
                 {
                     OnPosCountChange(bmt, sst, -2);
-                    OnPosCountChange(bmt, (SmallSceneType)(sst + 1), 1);
+                    OnPosCountChange(bmt, sst + 1, 1);
                 }
 
                 SingerObject<ObjectPoolMgr>.inst.ReturnPool(sai);
