@@ -331,24 +331,24 @@ public class BattleManager : SingerMonoObject<BattleManager>
 			return -1;
 		}
 		
-		BattleInfo b = SingerObject<ObjectPoolMgr>.inst.GetFromPool<BattleInfo>();
-		BattleInfo it = SingerObject<BattleWrap>.inst.actorsPlayer[lvl];
-		BattleManager.CloneActor(b,it);
+		BattleInfo ba = SingerObject<ObjectPoolMgr>.inst.GetFromPool<BattleInfo>();
+		BattleInfo clone = SingerObject<BattleWrap>.inst.actorsPlayer[lvl];
+		BattleManager.CloneActor(ba,clone);
 		if(curBimMap > 0){
-			b.Attack = SLongNumberCalculator.multiply(b.Attack, SingerObject<BattleWrap>.inst.GetBigMapMoneyRate(curBimMap));
+			ba.Attack = SLongNumberCalculator.multiply(ba.Attack, SingerObject<BattleWrap>.inst.GetBigMapMoneyRate(curBimMap));
 		}
 		
-		b.curAtkCd = b.AtkCd;
-		b.index = ind;
-		b.smallScene = scene;
+		ba.curAtkCd = ba.AtkCd;
+		ba.index = ind;
+		ba.smallScene = scene;
 		if(battleIndex == -1){
 			battleIndex = index;
 		}
-		b.battleIndex = battleIndex;
+		ba.battleIndex = battleIndex;
 		BackHome(battleIndex);
-		curFigther[battleIndex] = b;
+		curFigther[battleIndex] = ba;
 		if(OnGoToBattle != null){
-			OnGoToBattle(b);
+			OnGoToBattle(ba);
 		}
 		return battleIndex;
 	}
