@@ -43,27 +43,27 @@ public class MouseDragMgr : MonoBehaviour
     [Header("是否开启点击")]
     public bool CanClick = true;
 
-    int tc;
+    int touchCount;
     int fingerId;
 
-    int cf;
-    Touch[] ts;
+    int touchIndex;
+    Touch[] touches;
     Touch touch;
     bool findFingerFlag = false;
     private bool FindFinger()
     {
-        tc = Input.touchCount;
-        cf = 0;
-        ts = Input.touches;
-        while (cf < tc)
+        touchCount = Input.touchCount;
+        touchIndex = 0;
+        touches = Input.touches;
+        while (touchIndex < touchCount)
         {
-            if (ts[cf].fingerId == fingerId)
+            if (touches[touchIndex].fingerId == fingerId)
             {
-                touch = ts[cf];
+                touch = touches[touchIndex];
                 return true;
             }
 
-            cf++;
+            touchIndex++;
         }
         return false;
     }
@@ -86,10 +86,10 @@ public class MouseDragMgr : MonoBehaviour
     void SetDrag(GameObject _go)
     {
         UtilsNGUI.SetOnDragStart(_go, (go) => {
-            tc = Input.touchCount;
-            if (tc > 0)
+            touchCount = Input.touchCount;
+            if (touchCount > 0)
             {
-                fingerId = Input.touches[tc - 1].fingerId;
+                fingerId = Input.touches[touchCount - 1].fingerId;
             }
             
             UtilsGameObject.SetActive(drager, true);
