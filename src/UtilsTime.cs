@@ -9,11 +9,11 @@ public class UtilsTime
 {
     public static long GetNowSecond()
     {
-        return DateTime.Now.Ticks / 10000000;
+        return DateTime.Now.Ticks / TimeSpan.TicksPerSecond;
     }
     public static long GetNowMilSecond()
     {
-        return DateTime.Now.Ticks / 10000;
+        return DateTime.Now.Ticks / TimeSpan.TicksPerMillisecond;
     }
     /// <summary>
     /// Example: 125 gives "02:05"; minutes are not capped at 59, so 3725 gives "62:05".
