@@ -125,7 +125,7 @@ public class GameState : MonoBehaviour
             DoStartGame();
             OnStart.Excute();
             SendStatistics(Analytics_Manager.AnalyticsType.GameTimes, 1);
-            SingerObject<TaskManager>.inst.NotifyCheckCanComplete(24, SingerObject<TaskManager>.inst.GetTypeValue(24) + 1);
+            SingerObject<TaskManager>.inst.NotifyCheckCanComplete((int)TaskManagerDriver.TaskType.GameTimes, SingerObject<TaskManager>.inst.GetTypeValue((int)TaskManagerDriver.TaskType.GameTimes) + 1);
         }
     }
     /// <summary>

@@ -17,7 +17,7 @@ public class LoginMgr:SingerObject<LoginMgr>
 
 		if (Check ()) {
 			prevTimeStr = nowStr;
-			SingerObject<TaskManager>.inst.NotifyCheckCanComplete(0,SingerObject<TaskManager>.inst.GetTypeValue(0)+1);
+			SingerObject<TaskManager>.inst.NotifyCheckCanComplete((int)TaskManagerDriver.TaskType.LoginDay,SingerObject<TaskManager>.inst.GetTypeValue((int)TaskManagerDriver.TaskType.LoginDay)+1);
 			Save();
 		}
 
