@@ -13,7 +13,7 @@ public class MessageTip:MonoBehaviour
 				GameObject go = SingerObject<ResourcesMgr>.inst.Load<GameObject>(tipPath);
 				UtilsGameObject.SetParent(go, SingerObject<UIManager>.inst.messageParent);
 				_inst = go.GetComponent<MessageTip>();
-				_inst.panel.depth = 200000;
+				_inst.panel.depth = (int)UIManager.DepthType.Message;
 				go.transform.localPosition = new Vector3(0,0,-350);
 			}
 			return _inst;
