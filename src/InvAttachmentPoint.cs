@@ -31,7 +31,7 @@ public class InvAttachmentPoint : MonoBehaviour
 			if (mPrefab != null)
 			{
 				Transform t = transform;
-				mChild = (GameObject)Instantiate(mPrefab, t.position, t.rotation);
+				mChild = Instantiate(mPrefab, t.position, t.rotation);
 				Transform c = mChild.transform;
 				c.parent = t;
 				// Resetting the local values after parenting places the child exactly at the

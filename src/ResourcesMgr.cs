@@ -17,7 +17,7 @@ public class ResourcesMgr : SingerObject<ResourcesMgr>
 
         if (getClone)
             t = UnityEngine.Object.Instantiate(t);
-        return t as T;
+        return t;
     }
 
     public string LoadText(string path, string defaultValue = null)

@@ -23,9 +23,9 @@ public static class UtilsGameObject
         // The clone joins the original's parent only when asked and when a parent exists;
         // otherwise it is placed at the scene root.
         if (sameParent && go.transform.parent != null)
-            return GameObject.Instantiate(go, go.transform.parent) as GameObject;
+            return GameObject.Instantiate(go, go.transform.parent);
 
-        return GameObject.Instantiate(go) as GameObject;
+        return GameObject.Instantiate(go);
     }
 
     public static void SetEnabled(MonoBehaviour wid, bool flag)
