@@ -135,7 +135,7 @@ public class UIUtils
     {
         // Only the minutes and seconds parts are shown, so whole hours drop out: 75 gives 01:15,
         // while 3725 (1 h 2 min 5 s) gives 02:05.
-        TimeSpan _ts = new TimeSpan(0, 0, Convert.ToInt32(_second));
+        TimeSpan _ts = new TimeSpan(0, 0, _second);
 
         return _ts.Minutes.ToString().PadLeft(2, '0') + ":" + _ts.Seconds.ToString().PadLeft(2, '0');
     }
