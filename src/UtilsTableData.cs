@@ -16,15 +16,15 @@ public class UtilsTableData
     /// Entry separator that also ends every saved entry, which the readers rely on when they skip
     /// the final piece.
     /// </summary>
-    private static char[] token1 = new char[] { '|' };
-    private static char[] token2 = new char[] { ',' };
+    private static char[] entrySeparator = new char[] { '|' };
+    private static char[] keyValueSeparator = new char[] { ',' };
 
     public static Dictionary<string, string> GetStringStringDatasFromCache(string key)
     {
         Dictionary<string, string> dic = new Dictionary<string, string>();
         if (key == null) return dic;
         string str = PlayerPrefs.GetString(key, string.Empty);
-        string[] split = str.Split(token1);
+        string[] split = str.Split(entrySeparator);
         var len = split.Length;
         UtilsCollections.ListDoSomething(split, (s, ind) =>
         {
@@ -33,8 +33,7 @@ public class UtilsTableData
             // empty piece and so an empty dictionary.
             if (ind != len-1)
             {
-                string[] ss2 = s.Split(token2);
-                var kv = ss2;
+                string[] kv = s.Split(keyValueSeparator);
                 // Only the first two comma pieces are used; an entry with no comma is ignored.
                 if (kv.Length >= 2)
                 {
@@ -51,14 +50,13 @@ public class UtilsTableData
         var dic = new Dictionary<int, int>();
         if (key == null) return dic;
         var str = PlayerPrefs.GetString(key, string.Empty);
-        var split = str.Split(token1);
+        var split = str.Split(entrySeparator);
         var len = split.Length;
         UtilsCollections.ListDoSomething(split, (s, ind) =>
         {
             if(ind != len -1)
             {
-                var ss2 = s.Split(token2);
-                var kv = ss2;
+                var kv = s.Split(keyValueSeparator);
                 if (kv.Length >= 2)
                 {
                     int k = 0;
@@ -79,14 +77,13 @@ public class UtilsTableData
         var dic = new Dictionary<int, string>();
         if (key == null) return dic;
         var str = PlayerPrefs.GetString(key, string.Empty);
-        var split = str.Split(token1);
+        var split = str.Split(entrySeparator);
         var len = split.Length;
         UtilsCollections.ListDoSomething(split, (s, ind) =>
         {
             if (ind != len - 1)
             {
-                var ss2 = s.Split(token2);
-                var kv = ss2;
+                var kv = s.Split(keyValueSeparator);
                 if (kv.Length >= 2)
                 {
                     int k = 0;
@@ -103,14 +100,13 @@ public class UtilsTableData
         Dictionary<int, long> dic = new Dictionary<int, long>();
         if (key == null) return dic;
         string str = PlayerPrefs.GetString(key, string.Empty);
-        string[] split = str.Split(token1);
+        string[] split = str.Split(entrySeparator);
         var len = split.Length;
         UtilsCollections.ListDoSomething(split, (s, ind) =>
         {
             if (ind != len - 1)
             {
-                string[] ss2 = s.Split(token2);
-                var kv = ss2;
+                string[] kv = s.Split(keyValueSeparator);
                 if (kv.Length >= 2)
                 {
                     int k = 0;
@@ -133,7 +129,7 @@ public class UtilsTableData
         StringBuilder sb = new StringBuilder(string.Empty);
         UtilsCollections.DicDoSomething<T1,T2>(datas, (k, v) =>
         {
-            sb.AppendFormat("{0},{1}" + token1[0], k, v);
+            sb.AppendFormat("{0},{1}" + entrySeparator[0], k, v);
         });
         PlayerPrefs.SetString(key, sb.ToString());
     }
@@ -147,7 +143,7 @@ public class UtilsTableData
         List<int> list = new List<int>();
         if (key == null) return list;
         string str = PlayerPrefs.GetString(key, string.Empty);
-        string[] split = str.Split(token1);
+        string[] split = str.Split(entrySeparator);
         var len = split.Length;
         UtilsCollections.ListDoSomething(split, (s, ind) =>
         {
@@ -166,7 +162,7 @@ public class UtilsTableData
         List<long> list = new List<long>();
         if (key == null) return list;
         string str = PlayerPrefs.GetString(key, string.Empty);
-        string[] split = str.Split(token1);
+        string[] split = str.Split(entrySeparator);
         var len = split.Length;
         UtilsCollections.ListDoSomething(split, (s, ind) =>
         {
@@ -189,7 +185,7 @@ public class UtilsTableData
         StringBuilder sb = new StringBuilder(string.Empty);
         UtilsCollections.ListDoSomething<T>(list, (k, v) =>
         {
-            sb.AppendFormat("{0}" + token1[0], k);
+            sb.AppendFormat("{0}" + entrySeparator[0], k);
         });
         PlayerPrefs.SetString(key, sb.ToString());
     }
