@@ -32,8 +32,8 @@ public class Panel_Menu : Panel_MenuBase
         }
     }
 
-    private int curDe;
-    private string _s = "ui_main_button_";
+    private int curDepth;
+    private string spriteNamePrefix = "ui_main_button_";
     private List<UISprite> spriteList = new List<UISprite>();
     public Type type = Type.none;
 
@@ -50,7 +50,7 @@ public class Panel_Menu : Panel_MenuBase
         {
             if (win == this)
             {
-                curDe = contentPanel.depth;
+                curDepth = contentPanel.depth;
             }
             else
             {
@@ -120,7 +120,7 @@ public class Panel_Menu : Panel_MenuBase
 
     public void ResetDepth()
     {
-        contentPanel.depth = curDe;
+        contentPanel.depth = curDepth;
     }
 
     protected override void DoShow()
@@ -144,11 +144,11 @@ public class Panel_Menu : Panel_MenuBase
     {
         if (type != Type.none && type != Type.buy)
         {
-            SetSprite(spriteList[(int)type], _s + type.ToString() + "01");
+            SetSprite(spriteList[(int)type], spriteNamePrefix + type.ToString() + "01");
         }
         if(_type != Type.buy)
         {
-            SetSprite(spriteList[(int)_type], _s + _type.ToString() + "02");
+            SetSprite(spriteList[(int)_type], spriteNamePrefix + _type.ToString() + "02");
         }
         type = _type;
     }
@@ -157,10 +157,10 @@ public class Panel_Menu : Panel_MenuBase
     {
         bool unLock = LevelUnlockMgr.inst.IsUnlock(LevelUnlockMgr.UnlockFunction.Achievement, GameSceneMgr.inst.GetMapMaxLvl());
         Task.GetComponent<UIButton>().isEnabled = unLock;
-        SetSprite(SpeedSprite, _s + "speed01");
-        SetSprite(BuySprite, _s + "buy01");
-        SetSprite(ShopSprite, _s + "shop01");
-        SetSprite(UpgradeSprite, _s + "upgrade01");
+        SetSprite(SpeedSprite, spriteNamePrefix + "speed01");
+        SetSprite(BuySprite, spriteNamePrefix + "buy01");
+        SetSprite(ShopSprite, spriteNamePrefix + "shop01");
+        SetSprite(UpgradeSprite, spriteNamePrefix + "upgrade01");
     }
 
     public void CloseWindows(Type _type)
@@ -168,17 +168,17 @@ public class Panel_Menu : Panel_MenuBase
         switch (_type)
         {
             case Type.task:
-                SetSprite(TaskSprite, _s + "task01");
+                SetSprite(TaskSprite, spriteNamePrefix + "task01");
                 break;
             case Type.speed:
-                SetSprite(SpeedSprite, _s + "speed01");
+                SetSprite(SpeedSprite, spriteNamePrefix + "speed01");
                 break;
             case Type.shop:
-                SetSprite(ShopSprite, _s + "shop01");
-                SetSprite(UpgradeSprite, _s + "upgrade01");
+                SetSprite(ShopSprite, spriteNamePrefix + "shop01");
+                SetSprite(UpgradeSprite, spriteNamePrefix + "upgrade01");
                 break;
             case Type.upgrade:
-                SetSprite(UpgradeSprite, _s + "upgrade01");
+                SetSprite(UpgradeSprite, spriteNamePrefix + "upgrade01");
                 break;
         }
         type = Type.none;
