@@ -7,16 +7,16 @@ public class ShowFPS : SingerMonoObject<ShowFPS>
     private float _fps;
     private void Awake()
     {
-        bb = new GUIStyle();
-        bb.normal.background = null;//设置背景填充  
-        bb.normal.textColor = new Color(1.0f, 0.0f, 0.0f);//设置字体颜色  
-        bb.fontSize = 40;//当然这是字体大小  
+        fpsStyle = new GUIStyle();
+        fpsStyle.normal.background = null;//设置背景填充  
+        fpsStyle.normal.textColor = new Color(1.0f, 0.0f, 0.0f);//设置字体颜色  
+        fpsStyle.fontSize = 40;//当然这是字体大小  
         _frames = 0;
         curTime = 0;
     }
     public float UpdateInterval = 0.5f;
     private float curTime = 0;
-    GUIStyle bb;
+    GUIStyle fpsStyle;
     void OnGUI()
     {
          
@@ -29,7 +29,7 @@ public class ShowFPS : SingerMonoObject<ShowFPS>
         GUILayout.Label(m_logs);
         GUILayout.EndScrollView();
 
-        GUI.Label(new Rect(100, 100, 200, 200), "FPS:" + _fps, bb);
+        GUI.Label(new Rect(100, 100, 200, 200), "FPS:" + _fps, fpsStyle);
     }
     private string m_logs;
     public bool Log;
