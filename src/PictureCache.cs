@@ -5,12 +5,12 @@ using UnityEngine;
 
 public class PictureCache : SingerObject<PictureCache>
 {
-    private bool IsDateChange = false;
+    private bool IsDataChange = false;
     public Dictionary<string, string> _pirctures;
     private string CacheName = Application.persistentDataPath + "/" + "_RankPicture";
 
 	public void Init(){
-        IsDateChange = false;
+        IsDataChange = false;
         if (!Directory.Exists(CacheName))
             Directory.CreateDirectory(CacheName);
         _pirctures = UtilsTableData.GetStringStringDatasFromCache(CacheName);
@@ -18,7 +18,7 @@ public class PictureCache : SingerObject<PictureCache>
 
     public bool Save()
     {
-        if (IsDateChange == true)
+        if (IsDataChange == true)
         {
             UtilsTableData.SaveDatas<string, string>(CacheName, _pirctures);
             return true;
@@ -30,7 +30,7 @@ public class PictureCache : SingerObject<PictureCache>
     public void Add(string _key, byte[] _data)
     {
         string value = StringExtention.Replace(_key);
-        IsDateChange = true;
+        IsDataChange = true;
         _pirctures[_key] = value;
         if (!File.Exists(CacheName + "/" + value + ".byte"))
         {
