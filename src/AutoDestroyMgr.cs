@@ -6,8 +6,8 @@ public class AutoDestroyMgr : SingerMonoObject<AutoDestroyMgr> {
 
     public GameState gameEngine;
 
-    private List<GameObject> go_dic = new List<GameObject>();
-    private List<float> sec_dic = new List<float>();
+    private List<GameObject> go_list = new List<GameObject>();
+    private List<float> sec_list = new List<float>();
 
     private bool isStop {
         get {
@@ -21,12 +21,12 @@ public class AutoDestroyMgr : SingerMonoObject<AutoDestroyMgr> {
 
     public void Add(float second, GameObject go) {
         if (go != null) {
-            if (go_dic.Contains(go)) {
-                int ind = go_dic.IndexOf(go);
-                sec_dic[ind] = second;
+            if (go_list.Contains(go)) {
+                int ind = go_list.IndexOf(go);
+                sec_list[ind] = second;
             } else {
-                go_dic.Add(go);
-                sec_dic.Add(second);
+                go_list.Add(go);
+                sec_list.Add(second);
             }
         }
     }
@@ -41,17 +41,17 @@ public class AutoDestroyMgr : SingerMonoObject<AutoDestroyMgr> {
         if (isStop) {
             return;
         }
-        UtilsCollections.ListDoSomething(sec_dic, (float s, int ind) => {
-            sec_dic[ind] -= Time.fixedDeltaTime;
-            if (sec_dic[ind] <= 0) {
+        UtilsCollections.ListDoSomething(sec_list, (float s, int ind) => {
+            sec_list[ind] -= Time.fixedDeltaTime;
+            if (sec_list[ind] <= 0) {
                 waitToAutoDestroy.Add(ind);
             }
         });
         if (waitToAutoDestroy.Count > 0) {
             UtilsCollections.ListDoSomething(waitToAutoDestroy, (int cInd, int ind) => {
-                sec_dic.RemoveAt(cInd);
-                GameObject go = go_dic[cInd];
-                go_dic.RemoveAt(cInd);
+                sec_list.RemoveAt(cInd);
+                GameObject go = go_list[cInd];
+                go_list.RemoveAt(cInd);
                 GameObject.Destroy(go);
             });
             waitToAutoDestroy.Clear();
