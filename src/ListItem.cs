@@ -33,9 +33,7 @@ public class ListItem:MonoBehaviour
 	}
 	public T GetCustomObj<T>(string key){	
 		
-		object _obj = UtilsCollections.GetByKey<string,object> (customObjs, key);
-		
-		return UtilsObjectTransform.TransformObj<object, T> (_obj);
+		return UtilsObjectTransform.TransformObj<object, T> (UtilsCollections.GetByKey<string,object> (customObjs, key));
 	}
 
 	public T GetData<T>(){
