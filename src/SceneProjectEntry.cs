@@ -106,8 +106,8 @@ public class SceneProjectEntry : ProjectEntry
 				//游戏中弹框
 				SingerObject<SceneMessageManager>.inst.Init();
 
-				bool bis = PlayerPrefs.GetInt(Application.productName + "_firstOpenGame", 0) == 0;
-				if (bis) 
+				bool isFirstOpen = PlayerPrefs.GetInt(Application.productName + "_firstOpenGame", 0) == 0;
+				if (isFirstOpen) 
 				{
 					//app第一次运行时，触发第一次进入游戏的引导
 					SingerObject<GuideMgr>.inst.CheckTriggerGuide(GuideType.TriggerType.FirstEnterGame, "", "");
