@@ -20,7 +20,7 @@ public class SkeEnable : MonoBehaviour
         spineAnimationState = mSkeletonAnimation.state;
         spineAnimationState.Complete += onSkeFinish;
     }
-    public void onSkeFinish(Spine.TrackEntry num) {
+    public void onSkeFinish(Spine.TrackEntry trackEntry) {
         Debug.Log("动画播放完");
         if (goPanel !=null) {
             goPanel.SetActive(true);
