@@ -4,7 +4,7 @@ using UnityEngine;
 /// <summary>
 /// Input comes from the host and tests through Tap and Drag, which name the object under the pointer.
 /// Only active objects take input, and no object whose UIButton is disabled. The pointer sits at the
-/// object's screen position (the UI camera's, or world + (360, 640) without a camera).
+/// object's screen position (the UI camera's, or world + half the screen size without a camera).
 /// </summary>
 public class UICamera : MonoBehaviour
 {
@@ -92,7 +92,7 @@ public class UICamera : MonoBehaviour
 	{
 		Vector3 w = go.transform.position;
 		if (currentCamera != null) return currentCamera.WorldToScreenPoint(w);
-		return new Vector3(w.x + 360f, w.y + 640f, w.z);
+		return new Vector3(w.x + Screen.width / 2f, w.y + Screen.height / 2f, w.z);
 	}
 
 	static Camera FindCamera()
@@ -146,7 +146,7 @@ public static class NGUITools
 	/// <summary>A copy of prefab under parent, at its origin, unrotated, unscaled, on its layer.</summary>
 	public static GameObject AddChild(GameObject parent, GameObject prefab)
 	{
-		GameObject go = (GameObject)Object.Instantiate(prefab);
+		GameObject go = Object.Instantiate(prefab);
 		if (go != null && parent != null)
 		{
 			Transform t = go.transform;
