@@ -120,8 +120,7 @@ public class UIGrid : MonoBehaviour
 			if (!t.gameObject.activeSelf) continue;
 			int along = maxPerLine > 0 ? i % maxPerLine : i;
 			int across = maxPerLine > 0 ? i / maxPerLine : 0;
-			float z = t.localPosition.z;
-			t.localPosition = new Vector3(along * cellWidth, -across * cellHeight, z);
+			t.localPosition = new Vector3(along * cellWidth, -across * cellHeight, t.localPosition.z);
 			i++;
 		}
 	}

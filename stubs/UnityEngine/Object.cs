@@ -61,8 +61,7 @@ namespace UnityEngine
 
 		static object CopyPlain(object o)
 		{
-			var m = typeof(object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic);
-			return m.Invoke(o, null);
+			return typeof(object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(o, null);
 		}
 
 		static GameObject CopyTree(GameObject src, Dictionary<Object, Object> map, Transform parent)
