@@ -24,6 +24,7 @@ public class InfoTests : GameTest
 
 	static string Diamonds => SingerObject<SLongMoneyMgr>.inst.GetMoney(SLongMoneyMgr.MoneyType.Diamond);
 	static TaskManager Tasks => SingerObject<TaskManager>.inst;
+	const int LoginDay = (int)TaskManagerDriver.TaskType.LoginDay, PassLvl = (int)TaskManagerDriver.TaskType.PassLvl, GameTimes = (int)TaskManagerDriver.TaskType.GameTimes;
 
 	[Fact]
 	public void DailyTasksShowProgressAndPayTheirBonusOnce()
@@ -218,23 +219,23 @@ public class InfoTests : GameTest
 	{
 		LaunchReturning(4);
 		var boss = Tasks.GetTask(43);
-		Tasks.NotifyCheckCanComplete(22, 3);
-		Tasks.NotifyCheckCanComplete(22, 2);
-		Assert.Equal(3, Tasks.GetTypeValue(22));
+		Tasks.NotifyCheckCanComplete(PassLvl, 3);
+		Tasks.NotifyCheckCanComplete(PassLvl, 2);
+		Assert.Equal(3, Tasks.GetTypeValue(PassLvl));
 		Assert.True(Tasks.CanGetAward(Tasks.GetTask(42)));
 		Assert.False(Tasks.IsCompleted(boss));
 		Tasks.GetTaskAward(Tasks.GetTask(42));
 		Assert.False(Tasks.CanGetAward(Tasks.GetTask(42)));
 		Assert.True(Tasks.IsGetAward(Tasks.GetTask(42)));
-		Tasks.NotifyCheckCanComplete(22, 3);
+		Tasks.NotifyCheckCanComplete(PassLvl, 3);
 		Assert.False(Tasks.CanGetAward(Tasks.GetTask(42)));
 
 		// Logins count once a day; games count at every start; progress is kept.
-		int games = Tasks.GetTypeValue(24);
+		int games = Tasks.GetTypeValue(GameTimes);
 		Relaunch(() => { });
-		Assert.Equal(1, Tasks.GetTypeValue(0));
-		Assert.Equal(games + 1, Tasks.GetTypeValue(24));
-		Assert.Equal(3, Tasks.GetTypeValue(22));
+		Assert.Equal(1, Tasks.GetTypeValue(LoginDay));
+		Assert.Equal(games + 1, Tasks.GetTypeValue(GameTimes));
+		Assert.Equal(3, Tasks.GetTypeValue(PassLvl));
 		Assert.True(Tasks.IsGetAward(Tasks.GetTask(42)));
 	}
 

@@ -200,7 +200,7 @@ public class MoneyTests : GameTest
 		{
 			case AwardMgr.AwardType.OneHourCoin:
 			case AwardMgr.AwardType.OneMinueCoin:
-				string pay = Times(perSecond, prize.award_value * (prize.award_id == 1 ? 3600 : 60));
+				string pay = Times(perSecond, prize.award_value * (prize.award_id == (int)AwardMgr.AwardType.OneHourCoin ? 3600 : 60));
 				Assert.Equal(Short(pay), Label(W + "UI_GetMoney(Clone)/GameObject/Money"));
 				Assert.True(Num(Coins) >= Num(coins) + Num(pay));
 				break;
@@ -211,7 +211,7 @@ public class MoneyTests : GameTest
 				Assert.False(Showing("UI_GetMoney"));
 				break;
 			default:
-				Assert.True(SingerObject<BuffMgr>.inst.GetBuffTime(prize.award_id == 4 ? BuffMgr.BuffType.Five : BuffMgr.BuffType.AtkSpeed) > 290);
+				Assert.True(SingerObject<BuffMgr>.inst.GetBuffTime(prize.award_id == (int)AwardMgr.AwardType.FiveRateCoin ? BuffMgr.BuffType.Five : BuffMgr.BuffType.AtkSpeed) > 290);
 				break;
 		}
 	}
