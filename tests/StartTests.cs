@@ -41,8 +41,7 @@ public class StartTests : GameTest
 		Launch();
 		Run("tap " + Windows + "TalkWindow(Clone)/bg", "wait 1", "tap " + Windows + "TalkWindow(Clone)/bg", "wait 1",
 			"tap " + Main + "scene/actor/0", "wait 1");
-		var money = SingerObject<SLongMoneyMgr>.inst;
-		money.UseMoney("100");
+		SingerObject<SLongMoneyMgr>.inst.UseMoney("100");
 		Run("quit");
 
 		Launch();
