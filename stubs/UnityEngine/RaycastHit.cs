@@ -1,0 +1,8 @@
+// Stand-in for the Unity engine: the raycast hit (UICamera.lastHit holds one).
+namespace UnityEngine
+{
+	public partial struct RaycastHit
+	{
+		public Vector3 normal;
+	}
+}
