@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-public class ExamplesTests : GameTest
+public class OtherTests : GameTest
 {
 	const string W = "UIEngine(Clone)/windows/", G = W + "GameWindow(Clone)/", Talk = "tap " + W + "TalkWindow(Clone)/bg";
 
