@@ -1,7 +1,7 @@
 // Stand-in for the Unity engine: the raycast hit (UICamera.lastHit holds one).
 namespace UnityEngine
 {
-	public partial struct RaycastHit
+	public struct RaycastHit
 	{
 		public Vector3 normal;
 	}
