@@ -6,7 +6,7 @@ public class Panel_Fixed : Panel_FixedBase
 {
 	static Panel_Fixed _inst = null;
 
-	int _i = 0;
+	int awardIndex = 0;
 
 	int fixedAds = 0;
 	
@@ -60,7 +60,7 @@ public class Panel_Fixed : Panel_FixedBase
 			if(SingerObject<SLongMoneyMgr>.inst.IsEnoughMoney(TableDiamondsExpendList.inst.list[0].diamonds_Spree.ToString(), SLongMoneyMgr.MoneyType.Diamond))
 			{
 				SingerObject<SLongMoneyMgr>.inst.UseMoney(TableDiamondsExpendList.inst.list[0].diamonds_Spree.ToString(), SLongMoneyMgr.MoneyType.Diamond);
-				GetAward(_i);
+				GetAward(awardIndex);
 
 				isClose = true;	
 				UIUtils.CloseWindows(Ts,this,Shadow2);
@@ -94,8 +94,8 @@ public class Panel_Fixed : Panel_FixedBase
 				break;
 			case AwardMgr.AwardType.OneMinueCoin:
 {
-				string OneHourCoin = SLongNumberCalculator.multiply(SingerObject<GetMoneyMgr>.inst.GetMoneyPerSecond(SingerObject<GameSceneMgr>.inst.curMap), p.award_value * 60);
-				UI_GetMoney.inst.SetDataAndShow(OneHourCoin, SLongMoneyMgr.MoneyType.Money1);
+				string OneMinuteCoin = SLongNumberCalculator.multiply(SingerObject<GetMoneyMgr>.inst.GetMoneyPerSecond(SingerObject<GameSceneMgr>.inst.curMap), p.award_value * 60);
+				UI_GetMoney.inst.SetDataAndShow(OneMinuteCoin, SLongMoneyMgr.MoneyType.Money1);
 }
 				break;
 			default:
@@ -119,12 +119,12 @@ public class Panel_Fixed : Panel_FixedBase
 		SetText(AdsLan.gameObject.GetComponent<UILabel>(),SingerObject<LanguageManager>.inst.GetTxt(AdsLan.key));
 
 		
-		_i = RandomAward();
-		SetSprite(Award, TableSpreeList.inst.list[_i].icon.ToString());
+		awardIndex = RandomAward();
+		SetSprite(Award, TableSpreeList.inst.list[awardIndex].icon.ToString());
 		
-		SetText(Content,SingerObject<LanguageManager>.inst.GetTxt(TableSpreeList.inst.list[_i].desc2));
+		SetText(Content,SingerObject<LanguageManager>.inst.GetTxt(TableSpreeList.inst.list[awardIndex].desc2));
 		
-		if(TableSpreeList.inst.list[_i].award_id==GameSettingInfoList.inst.list[0].box_award_id)
+		if(TableSpreeList.inst.list[awardIndex].award_id==GameSettingInfoList.inst.list[0].box_award_id)
 		{
 			Level.SetActive(true);
 			SetText(LevelLab,SingerObject<SceneThingManager>.inst.GetProduceLvl( SingerObject<GameSceneMgr>.inst.curMap)+GameSettingInfoList.inst.list[0].box_IncLv);
@@ -181,7 +181,7 @@ public class Panel_Fixed : Panel_FixedBase
 	{
 		Cache.instance.adsType=Cache.AdsType.Null;
 
-		GetAward(_i);
+		GetAward(awardIndex);
 		Hide();
 	}
 	
