@@ -39,7 +39,7 @@ public class PlayerInfo : SingerObject<PlayerInfo>
 
     int subTime = 7;
 
-    char mul = '-';
+    char minus = '-';
 
     #region Vip
 
@@ -160,7 +160,7 @@ public class PlayerInfo : SingerObject<PlayerInfo>
 
         SingerObject<SLongMoneyMgr>.inst.OnMoneyChange += (mt, mv) =>
         {
-            if (mt == SLongMoneyMgr.MoneyType.Money1 && mv[0] != mul)
+            if (mt == SLongMoneyMgr.MoneyType.Money1 && mv[0] != minus)
             {
                 maxMoney = SLongNumberCalculator.add(maxMoney, mv);
             }
