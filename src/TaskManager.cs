@@ -168,11 +168,11 @@ public class TaskManager : SingerObject<TaskManager>
 	// 检测某类型的任务是否达成
 	private void CheckTaskCanComplete(object obj){
 		if(obj != null){
-			int[] tt = (int[])obj;
-			if(tt != null && tt.Length >= 2)
+			int[] typeAndValue = (int[])obj;
+			if(typeAndValue != null && typeAndValue.Length >= 2)
 			{
-				int type = tt[0];
-				int val = tt[1];
+				int type = typeAndValue[0];
+				int val = typeAndValue[1];
 				var ls = inst.GetTypeAllTask(type);
 				ls.ListDoSomething((t, ind) =>{
 					if(t.value <= val && !IsCompleted(t))
