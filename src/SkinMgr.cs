@@ -21,7 +21,7 @@ public class SkinMgr : SingerObject<SkinMgr>
                 curSkins.Add(0); 
             }
         }
-        int skinId = 10000;
+        int skinItemIdBase = 10000;
         UtilsCollections.ListDoSomething(allSkins, (int id, int ind) =>
         {
             SkinClassify.SkinType st = GetItemSkinType(id);
@@ -29,7 +29,7 @@ public class SkinMgr : SingerObject<SkinMgr>
             {
                 skins[st] = new List<int>();
             }
-            skins[st].Add(id % (skinId / 10));
+            skins[st].Add(id % (skinItemIdBase / 10));
         });
     }
     public int GetCurSkinId(SkinClassify.SkinType type)
@@ -43,8 +43,8 @@ public class SkinMgr : SingerObject<SkinMgr>
 
     public int GetSkinItemId(SkinClassify.SkinType type,int id)
     {
-        int ss = 10000;
-        return ss + ((ss / 10) * (int)type)+ id;
+        int skinItemIdBase = 10000;
+        return skinItemIdBase + ((skinItemIdBase / 10) * (int)type)+ id;
     }
     public SkinClassify.SkinType GetItemSkinType(int itemId)
     {
