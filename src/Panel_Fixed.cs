@@ -163,13 +163,13 @@ public class Panel_Fixed : Panel_FixedBase
 	
 	public int RandomAward()
 	{
-		 float i = UnityEngine.Random.Range(0, 101);
+		 float roll = UnityEngine.Random.Range(0, 101);
 
 
 		 
 		for(int j=0;j<TableSpreeList.inst.list.Count;j++)
 		{
-			if(i<=TableSpreeList.inst.list[j].rate)
+			if(roll<=TableSpreeList.inst.list[j].rate)
 			{
 				return j;
 			}

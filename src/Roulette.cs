@@ -117,10 +117,10 @@ public class Roulette : MonoBehaviour
 
     public int RandomAward()
     {
-        float rad = UnityEngine.Random.Range(0, 101);
+        float roll = UnityEngine.Random.Range(0, 101);
         for (int i = 0; i < TableLuckSpinList.inst.list.Count; i++)
         {
-            if (rad <= TableLuckSpinList.inst.list[i].rate)
+            if (roll <= TableLuckSpinList.inst.list[i].rate)
             {
                 return TableLuckSpinList.inst.list[i].id;
             }
