@@ -17,7 +17,6 @@ public class UtilsNumber
     {
         if (number >= 100)
             return true;
-        var a = UnityEngine.Random.Range(0, 100);
-        return a < number;
+        return UnityEngine.Random.Range(0, 100) < number;
     }
 }
