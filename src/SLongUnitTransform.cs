@@ -70,13 +70,13 @@ public class SLongUnitTransform : SingerObject<SLongUnitTransform>
             int offsetRes;
             if (index >= units.Count)
             {
-                offsetRes = offset + 1 - (units.Count - 1) * 3;
+                offsetRes = offset + 1 - (units.Count - 1) * unitSpace;
                 index = units.Count - 1;
             }
             else
             {
-                offsetRes = (offset + 1) % 3;
-                offsetRes = offsetRes != 0 ? offsetRes : 3;
+                offsetRes = (offset + 1) % unitSpace;
+                offsetRes = offsetRes != 0 ? offsetRes : unitSpace;
             }
             return string.Format("{0}.{1}{2}", num.Substring(0, offsetRes), num.Substring(offsetRes, 1), units[index]);
         }
@@ -156,14 +156,14 @@ public class SLongUnitTransform : SingerObject<SLongUnitTransform>
             int offsetRes;
             if (index >= units.Count)
             {
-                offsetRes = offset + 1 - (units.Count - 1) * 3;
+                offsetRes = offset + 1 - (units.Count - 1) * unitSpace;
                 index = units.Count - 1;
             }
             else
             {
-                offsetRes = (offset + 1) % 3;
-                offsetRes = offsetRes != 0 ? offsetRes : 3;
-                offsetRes += 3;
+                offsetRes = (offset + 1) % unitSpace;
+                offsetRes = offsetRes != 0 ? offsetRes : unitSpace;
+                offsetRes += unitSpace;
             }
             return transformSix(num.Substring(0, offsetRes)) + units[index];
         }
