@@ -183,10 +183,10 @@ public class Panel_Diamonds : Panel_DiamondsBase
 		float cd = MaxCD;
 
 		
-		string default1= PlayerPrefs.GetString(SAVE_KEY,"0");
+		string savedTicks= PlayerPrefs.GetString(SAVE_KEY,"0");
 		long save_long = 0;
 		
-		long.TryParse(default1, out save_long);	
+		long.TryParse(savedTicks, out save_long);	
 		
 		if(save_long>0 && (System.DateTime.Now.Ticks - save_long) / 10000000f < MaxCD)
 		{			
@@ -218,15 +218,15 @@ public class Panel_Diamonds : Panel_DiamondsBase
 
 	public bool IsTimimg()
 	{
-		bool isBo=false;
+		bool isTiming=false;
 			
 		float cd =CDTimer();
 		if(cd<MaxCD)
 		{
-			isBo=true;
+			isTiming=true;
 		}
 		
-		return isBo;
+		return isTiming;
 	}
 
 	public void ChangeTimeLabel()
