@@ -8,7 +8,7 @@ using UnityEngine;
 /// Example script showing how to randomly equip an item using the equipment system. The code is different since the item is not a spell.
 /// </summary>
 
-[AddComponentMenu("NGUI/Examples/Equip UnityEngine.Random Item")]
+[AddComponentMenu("NGUI/Examples/Equip Random Item")]
 public class EquipRandomItem : MonoBehaviour
 {
 	public InvEquipment equipment;
