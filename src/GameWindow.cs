@@ -87,7 +87,7 @@ public class GameWindow : GameWindowBase
         UtilsNGUI.SetText(txt_qBuy, SingerObject<SLongUnitTransform>.inst.Transform(SingerObject<QuickBuyMgr>.inst.GetQuickBuyMoney()));
     }
 
-    void ApacheIphoneXScreen()
+    void AdaptIphoneXScreen()
     {
         if ((Screen.height== 1792 && Screen.width == 828) || (Screen.height == 2688 && Screen.width == 1242) || (Screen.height== 2436 && Screen.width == 1125))
         {
@@ -118,7 +118,7 @@ public class GameWindow : GameWindowBase
         SingerObject<GameSceneMgr>.inst.Init();
         SingerMonoObject<BattleMgr>.inst.EnterBattle((int)SingerObject<GameSceneMgr>.inst.curMap, -1, false, BattleMgr.BattleType.Normal);
 
-        ApacheIphoneXScreen();
+        AdaptIphoneXScreen();
         
         FreshPlayerIcon();
         FreshScene();
